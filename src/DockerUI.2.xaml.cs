@@ -547,7 +547,7 @@ namespace LaserTool
                 boostStart(resourceManager.GetString("SmartCopyLabel"));
                 // The Progress<int> is created on the UI thread, so Report calls from inside
                 // Task.Run are posted back to it to update Progress_Bar.
-                Progress<int> progress = new Progress<int>((int value) => Progress_Bar.Value = value);
+                IProgress<int> progress = new Progress<int>((int value) => Progress_Bar.Value = value);
                 corelApp.ActiveDocument.Unit = corelApp.ActiveDocument.Rulers.HUnits;
 
                 corelApp.ActiveSelection.Shapes.All().CreateSelection();
@@ -904,6 +904,18 @@ namespace LaserTool
             if (!decimalRegex.IsMatch(future) && !future.StartsWith("-"))
             {
                 e.Handled = true; // reject
+            }
+        }
+
+        /// <summary>
+        /// Lists the printers installed on this computer in Printers_ComboBox.
+        /// </summary>
+        private void PrinterList()
+        {
+            Printers_ComboBox.Items.Clear();
+            foreach (string printer in System.Drawing.Printing.PrinterSettings.InstalledPrinters)
+            {
+                Printers_ComboBox.Items.Add(printer);
             }
         }
 

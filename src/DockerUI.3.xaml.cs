@@ -18,7 +18,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Shapes;
 using Microsoft.Win32;
-using LaserTool.dm;
 using System.Windows.Media;
 using QlmLicenseLib;
 using Rectangle = Corel.Interop.VGCore.Rectangle;

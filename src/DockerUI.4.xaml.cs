@@ -7,7 +7,6 @@
  * their labels and opacity, and may clear their checks, before it reads them. Nothing is returned:
  * every result is a change to controls and to whatever Set_Canvas_and_Laser_settings updates.
  */
-using ColorTool;
 using Microsoft.Win32;
 using QlmLicenseLib;
 using System;
@@ -19,7 +18,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Markup;
 using System.Windows.Media;
-using LaserTool.Classes;
 
 using Color = System.Windows.Media.Color;
 using Path = System.IO.Path;

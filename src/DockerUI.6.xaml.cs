@@ -99,6 +99,37 @@ namespace LaserTool
         public int corelVersion = 0;
         private IntPtr _keyboardHookHandle = IntPtr.Zero;
         private int previewTimes = 1;
+        private Corel.Interop.VGCore.Application corelApp;
+        private Styles.StylesController stylesController;
+        private CurveCleaner _curveCleaner;
+        private bool _isInitializing;
+        private System.Windows.Interop.HwndSource _hwndSource;
+        private LowLevelKeyboardProc _keyboardHookProc;
+        private CancellationTokenSource _tokenSource;
+        /// <summary>Size of the copy template, taken from the selection when copying starts.</summary>
+        private double _xSize;
+        private double _ySize;
+        private string userUsedLayerName;
+        /// <summary>The picture of the open black-and-white session, its working duplicate and the preview.</summary>
+        private Shape origImg;
+        private Shape dplS;
+        private Shape previewImg;
+        /// <summary>The rhinestone CircleT placed last.</summary>
+        private Shape ci;
+        private string _laserImageExecutablePath;
+        private string _laserImageTempDirectory;
+        /// <summary>Work-area height shared by the models whose table reads "40 x 24".</summary>
+        private const int MaxFontSize = 24;
+
+        public int ImagResolution
+        {
+            get { return _imagResolution; }
+            set { _imagResolution = value; }
+        }
+
+        /// <summary>The sign size boxes in document units; text that does not parse counts as 0.</summary>
+        private double LabelCreatorSignLength => TryParseFlexibleDouble(LblSignLength.Text, out double length) ? length : 0;
+        private double LabelCreatorSignHeight => TryParseFlexibleDouble(LblSignHeight.Text, out double height) ? height : 0;
 
         /// <summary>
         /// Takes the host application as a plain object and casts it to the VGCore Application; if

@@ -47,7 +47,7 @@ namespace Corel.Interop.VGCore
 		public Application Application => (Application)this;
 	}
 
-	public class Application : ApplicationBase
+	public partial class Application : ApplicationBase
 	{
 		/// <summary>What the stand-in only shows or runs in the real host, one line a call.</summary>
 		public readonly List<string> Calls = new List<string>();
@@ -160,7 +160,7 @@ namespace Corel.Interop.VGCore
 		}
 	}
 
-	public class Automation
+	public partial class Automation
 	{
 		private readonly Application app;
 		internal Automation(Application app) { this.app = app; }
@@ -173,7 +173,7 @@ namespace Corel.Interop.VGCore
 		public cdrUnit VUnits { get; set; } = cdrUnit.cdrMillimeter;
 	}
 
-	public class Document
+	public partial class Document
 	{
 		private readonly Stack<Tuple<cdrUnit, cdrReferencePoint>> savedSettings = new Stack<Tuple<cdrUnit, cdrReferencePoint>>();
 		internal readonly List<Shape> Selected = new List<Shape>();
@@ -219,7 +219,7 @@ namespace Corel.Interop.VGCore
 		}
 	}
 
-	public class Page
+	public partial class Page
 	{
 		internal Page(Document document)
 		{
@@ -251,7 +251,7 @@ namespace Corel.Interop.VGCore
 		IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
 	}
 
-	public class Layer : IVGLayer
+	public partial class Layer : IVGLayer
 	{
 		internal readonly List<Shape> Items = new List<Shape>();
 
@@ -295,7 +295,7 @@ namespace Corel.Interop.VGCore
 	}
 
 	/// <summary>A live view of a layer's or a group's shapes, front first.</summary>
-	public class Shapes : IEnumerable<Shape>
+	public partial class Shapes : IEnumerable<Shape>
 	{
 		private readonly List<Shape> items;
 		internal Shapes(List<Shape> items) { this.items = items; }
@@ -306,7 +306,12 @@ namespace Corel.Interop.VGCore
 		IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
 	}
 
-	public class Color
+	/// <summary>Named by an alias of the panel only; nothing reads it.</summary>
+	public class Rectangle
+	{
+	}
+
+	public partial class Color
 	{
 		public int RGBRed { get; set; }
 		public int RGBGreen { get; set; }
@@ -314,7 +319,7 @@ namespace Corel.Interop.VGCore
 		public Color GetCopy() => (Color)MemberwiseClone();
 	}
 
-	public class Outline
+	public partial class Outline
 	{
 		private readonly Shape owner;
 		private double width = 0.2;
@@ -356,7 +361,7 @@ namespace Corel.Interop.VGCore
 		}
 	}
 
-	public class Node
+	public partial class Node
 	{
 		public double PositionX { get; set; }
 		public double PositionY { get; set; }
@@ -372,11 +377,11 @@ namespace Corel.Interop.VGCore
 		IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
 	}
 
-	public class Curve
+	public partial class Curve
 	{
 		private readonly Shape shape;
 		internal Curve(Shape shape) { this.shape = shape; }
-		public Nodes Nodes => new Nodes(shape.Points);
+		public Nodes Nodes { get { foreach (var n in shape.Points) n.Owner = shape; return new Nodes(shape.Points); } }
 
 		/// <summary>Even-odd test against the node polygon, or the box when the shape has no nodes.</summary>
 		public bool IsPointInside(double x, double y)
@@ -432,7 +437,7 @@ namespace Corel.Interop.VGCore
 		}
 	}
 
-	public class Shape : IVGShape
+	public partial class Shape : IVGShape
 	{
 		internal List<Node> Points = new List<Node>();
 		internal List<Shape> Children = new List<Shape>();
@@ -467,8 +472,8 @@ namespace Corel.Interop.VGCore
 		public cdrShapeType Type { get; internal set; }
 		public string Name { get; set; } = "";
 		public Layer Layer { get; internal set; }
-		public Outline Outline { get; }
-		public Fill Fill { get; }
+		public Outline Outline { get; private set; }
+		public Fill Fill { get; private set; }
 		public Curve Curve => new Curve(this);
 		public Curve DisplayCurve => Curve;
 		public Shapes Shapes => new Shapes(Children);
@@ -540,7 +545,7 @@ namespace Corel.Interop.VGCore
 	}
 
 	/// <summary>An ordered set of shapes; indexes start at 1.</summary>
-	public class ShapeRange : IVGShapeRange, IEnumerable<Shape>
+	public partial class ShapeRange : IVGShapeRange, IEnumerable<Shape>
 	{
 		private readonly Application app;
 		private readonly List<Shape> items = new List<Shape>();
