@@ -63,6 +63,34 @@ namespace LaserTool
 
         private bool SelectionIsEmpty => (corelApp.ActiveSelection?.Shapes.Count ?? 0) == 0;
 
+        /// <summary>
+        /// Runs the edit on a non-empty selection as one undo step and returns true; an empty
+        /// selection gets the message instead.
+        /// </summary>
+        private bool EditSelection(string emptySelectionMessage, string undoName, Action edit)
+        {
+            if (SelectionIsEmpty)
+            {
+                ShowSelectionMessage(emptySelectionMessage);
+                return false;
+            }
+            try
+            {
+                boostStart(undoName);
+                edit();
+            }
+            finally
+            {
+                boostFinish(true);
+            }
+            return true;
+        }
+
+        private void ConvertSelectionToGrayscaleBitmap()
+        {
+            corelApp.ActiveSelection.ConvertToBitmapEx(cdrImageType.cdrGrayscaleImage, false, true, ImagResolution, cdrAntiAliasingType.cdrNormalAntiAliasing, false).CreateSelection();
+        }
+
         private static double ParseOrZero(string text)
         {
             return TryParseFlexibleDouble(text, out double value) ? value : 0;
@@ -122,24 +150,14 @@ namespace LaserTool
         /// </summary>
         private void BtnUpdateText_Click(object sender, RoutedEventArgs e)
         {
-            if (SelectionIsEmpty)
+            EditSelection(Properties.Language.SelectAShape, Properties.Language.LabelGeneratorLabel, () =>
             {
-                ShowSelectionMessage(Properties.Language.SelectAShape);
-                return;
-            }
-            try
-            {
-                boostStart(Properties.Language.LabelGeneratorLabel);
                 corelApp.ActiveDocument.Unit = corelApp.ActiveDocument.Rulers.HUnits;
                 double left = corelApp.ActiveSelection.PositionX;
                 double top = corelApp.ActiveSelection.PositionY;
                 corelApp.ActiveSelection.Delete();
                 DrawSign().SetPosition(left, top);
-            }
-            finally
-            {
-                boostFinish(true);
-            }
+            });
         }
 
         /// <summary>
@@ -149,14 +167,8 @@ namespace LaserTool
         private void Create_Stamp_Cut_Outline_Click(object sender, RoutedEventArgs e)
         {
             if (TryParseFlexibleDouble(TB_Stamp_CutLine_Distance.Text, out double distance)) _stampCutOutlineDistance = distance;
-            if (SelectionIsEmpty)
+            EditSelection(Properties.Language.SelectStampObject, Properties.Language.Create_Stamp_Cut_Outline, () =>
             {
-                ShowSelectionMessage(Properties.Language.SelectStampObject);
-                return;
-            }
-            try
-            {
-                boostStart(Properties.Language.Create_Stamp_Cut_Outline);
                 double offset = corelApp.ActiveDocument.ToUnits(_stampCutOutlineDistance, cdrUnit.cdrMillimeter);
                 foreach (Shape shape in corelApp.ActiveSelectionRange)
                 {
@@ -167,11 +179,7 @@ namespace LaserTool
                         cutLine.Outline.SetProperties(PenWidth.HairLine, null, corelApp.CreateRGBColor(255, 0, 0));
                     }
                 }
-            }
-            finally
-            {
-                boostFinish(true);
-            }
+            });
         }
 
         /// <summary>
@@ -180,42 +188,24 @@ namespace LaserTool
         /// </summary>
         private void Create_3D_Click(object sender, RoutedEventArgs e)
         {
-            if (SelectionIsEmpty)
+            if (EditSelection(Properties.Language.SelectObjectFor3DMode, Properties.Language.Create_3D_btn, ConvertSelectionToGrayscaleBitmap))
             {
-                ShowSelectionMessage(Properties.Language.SelectObjectFor3DMode);
-                return;
+                corelApp.FrameWork.Automation.Invoke(id: InvokeNumber.LightCommand);
             }
-            try
-            {
-                boostStart(Properties.Language.Create_3D_btn);
-                corelApp.ActiveSelection.ConvertToBitmapEx(cdrImageType.cdrGrayscaleImage, false, true, ImagResolution, cdrAntiAliasingType.cdrNormalAntiAliasing, false).CreateSelection();
-            }
-            finally
-            {
-                boostFinish(true);
-            }
-            corelApp.FrameWork.Automation.Invoke(id: InvokeNumber.LightCommand);
         }
 
+        /// <summary>
+        /// Inverts the selected bitmaps.
+        /// </summary>
         private void Create_Negative3D_Click(object sender, RoutedEventArgs e)
         {
-            if (SelectionIsEmpty)
+            EditSelection(Properties.Language.SelectObjectFor3DMode, Properties.Language.Create_Negative3D_Btn, () =>
             {
-                ShowSelectionMessage(Properties.Language.SelectObjectFor3DMode);
-                return;
-            }
-            try
-            {
-                boostStart(Properties.Language.Create_Negative3D_Btn);
                 foreach (Shape shape in corelApp.ActiveSelectionRange)
                 {
                     if (shape.Type == cdrShapeType.cdrBitmapShape) shape.ApplyEffectInvert();
                 }
-            }
-            finally
-            {
-                boostFinish(true);
-            }
+            });
         }
 
         /// <summary>
@@ -223,20 +213,7 @@ namespace LaserTool
         /// </summary>
         private void Render3DObjets_Click(object sender, RoutedEventArgs e)
         {
-            if (SelectionIsEmpty)
-            {
-                ShowSelectionMessage(Properties.Language.SelectObjectsToRender);
-                return;
-            }
-            try
-            {
-                boostStart(Properties.Language.Render3DObjets_Btn);
-                corelApp.ActiveSelection.ConvertToBitmapEx(cdrImageType.cdrGrayscaleImage, false, true, ImagResolution, cdrAntiAliasingType.cdrNormalAntiAliasing, false).CreateSelection();
-            }
-            finally
-            {
-                boostFinish(true);
-            }
+            EditSelection(Properties.Language.SelectObjectsToRender, Properties.Language.Render3DObjets_Btn, ConvertSelectionToGrayscaleBitmap);
         }
 
         private enum PreviewBox

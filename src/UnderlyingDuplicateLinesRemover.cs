@@ -68,9 +68,11 @@ namespace LaserTool
 
                 ShapeRange selRange = CorelAppExtension.GetActiveSelectionRange(corelApp);
 
-                // An empty selection returns here with ShapesToDelete left as it was.
+                // An empty selection ends the boost session and returns here with ShapesToDelete
+                // left as it was.
                 if (selRange.Count == 0)
                 {
+                    CorelAppExtension.BoostFinish(corelApp, true);
                     return;
                 }
 

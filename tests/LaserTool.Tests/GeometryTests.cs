@@ -50,12 +50,16 @@ namespace LaserTool.Tests
 
 	public class OptimizeVectorTests
 	{
-		private readonly Drawing drawing = new Drawing();
+		private Drawing drawing;
 		private readonly List<string> info = new List<string>();
-		private readonly CurveCleaner cleaner;
+		private CurveCleaner cleaner;
 
-		public OptimizeVectorTests()
+		public OptimizeVectorTests() => Draw("cdrMillimeter");
+
+		/// <summary>An original, a distinct shape, an exact copy of the original and a dot, all selected.</summary>
+		private void Draw(string unit)
 		{
+			drawing = new Drawing(unit);
 			cleaner = new CurveCleaner(drawing.App);
 			cleaner.UpdateInfo += info.Add;
 			drawing.Select(
@@ -63,14 +67,17 @@ namespace LaserTool.Tests
 				drawing.Box("copy", 0, 100), drawing.Box("dot", 50, 50, 0.00005, 0.00005));
 		}
 
-		[Fact]
-		public void Highlight_marks_the_exact_copy_and_the_degenerate_shape_yellow()
+		[Theory]
+		[InlineData("cdrMillimeter", 1.0)]
+		[InlineData("cdrInch", 1 / 25.4)]
+		public void Highlight_gives_the_exact_copy_and_the_degenerate_shape_a_yellow_1mm_outline(string unit, double width)
 		{
+			Draw(unit);
 			cleaner.FindUnderlyingDups();
 			cleaner.HighlightUnderlyingDups();
 
 			var yellow = drawing.App.ActiveLayer.Shapes
-				.Where(s => s.Outline.Color.RGBRed == 255 && s.Outline.Color.RGBGreen == 255 && s.Outline.Color.RGBBlue == 0 && s.Outline.Width == 1.0)
+				.Where(s => s.Outline.Color.RGBRed == 255 && s.Outline.Color.RGBGreen == 255 && s.Outline.Color.RGBBlue == 0 && s.Outline.Width == width)
 				.Select(s => s.Name);
 			Assert.Equal(new[] { "dot", "copy" }, yellow);
 		}
@@ -100,6 +107,8 @@ namespace LaserTool.Tests
 			Assert.Equal(4, drawing.App.ActiveLayer.Shapes.Count);
 			Assert.All(drawing.App.ActiveLayer.Shapes, s => Assert.Equal(0, s.Outline.Color.RGBRed));
 			Assert.DoesNotContain(drawing.App.Calls, c => c.StartsWith("CustomCommand"));
+			Assert.Empty(drawing.App.ActiveDocument.CommandGroups);
+			Assert.True(drawing.App.EventsEnabled);
 		}
 	}
 
