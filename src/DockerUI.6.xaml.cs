@@ -128,8 +128,8 @@ namespace LaserTool
         }
 
         /// <summary>The sign size boxes in document units; text that does not parse counts as 0.</summary>
-        private double LabelCreatorSignLength => TryParseFlexibleDouble(LblSignLength.Text, out double length) ? length : 0;
-        private double LabelCreatorSignHeight => TryParseFlexibleDouble(LblSignHeight.Text, out double height) ? height : 0;
+        private double LabelCreatorSignLength => ParseOrZero(LblSignLength.Text);
+        private double LabelCreatorSignHeight => ParseOrZero(LblSignHeight.Text);
 
         /// <summary>
         /// Takes the host application as a plain object and casts it to the VGCore Application; if

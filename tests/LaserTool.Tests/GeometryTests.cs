@@ -54,10 +54,8 @@ namespace LaserTool.Tests
 		private readonly List<string> info = new List<string>();
 		private CurveCleaner cleaner;
 
-		public OptimizeVectorTests() => Draw("cdrMillimeter");
-
 		/// <summary>An original, a distinct shape, an exact copy of the original and a dot, all selected.</summary>
-		private void Draw(string unit)
+		private void Draw(string unit = "cdrMillimeter")
 		{
 			drawing = new Drawing(unit);
 			cleaner = new CurveCleaner(drawing.App);
@@ -85,6 +83,7 @@ namespace LaserTool.Tests
 		[Fact]
 		public void Delete_removes_only_the_marked_shapes_then_join_runs_on_what_remains()
 		{
+			Draw();
 			cleaner.DeleteUnderlyingDups();
 
 			Assert.Equal(new[] { "distinct", "original" }, drawing.Stacking);
@@ -99,6 +98,7 @@ namespace LaserTool.Tests
 		[Fact]
 		public void An_empty_selection_changes_nothing()
 		{
+			Draw();
 			drawing.Select();
 			cleaner.HighlightUnderlyingDups();
 			cleaner.DeleteUnderlyingDups();
