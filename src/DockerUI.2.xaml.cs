@@ -555,6 +555,8 @@ namespace LaserTool
 
                 var copyWidth = selectedShape.SizeWidth;
                 var copyHeight = selectedShape.SizeHeight;
+                _xSize = copyWidth;
+                _ySize = copyHeight;
 
                 selectedShape.Name = Properties.Language.Origin;
 

@@ -163,8 +163,8 @@ namespace LaserTool
             // Settings are millimetre strings, and each is converted to the document's unit before
             // display, so with an inch document a stored 25.4 shows as 1.
             _isInitializing = true;
-            laserTypComboBox.SelectedIndex = Settings.Default.LaserType;
             ExtendTable.IsChecked = Settings.Default.LaserTypeExtendSize;
+            laserTypComboBox.SelectedIndex = Settings.Default.LaserType;
             LblSignLength.Text = ConvertSettingToDocUnit(Settings.Default.LabelXSize);
             LblSignHeight.Text = ConvertSettingToDocUnit(Settings.Default.LabelYSize);
             LblHohleSize.Text = ConvertSettingToDocUnit(Settings.Default.LabelHoleSize);

@@ -347,7 +347,7 @@ namespace LaserTool
             foreach (Shape shape in shapes)
             {
                 if (shape.Type == cdrShapeType.cdrGroupShape) continue;
-                lineLength += DocUnitToMm(shape.Curve.Length);
+                lineLength += DocUnitToMm(shape.DisplayCurve.Length);
                 pierces++;
             }
             double width = DocUnitToMm(corelApp.ActiveSelection.SizeWidth);

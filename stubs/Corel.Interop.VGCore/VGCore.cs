@@ -123,7 +123,6 @@ namespace Corel.Interop.VGCore
 		private readonly List<Document> items = new List<Document>();
 		internal void Add(Document document) => items.Add(document);
 		public int Count => items.Count;
-		public Document this[int index] => items[index - 1];
 		public IEnumerator<Document> GetEnumerator() => items.GetEnumerator();
 		IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
 	}
@@ -170,7 +169,6 @@ namespace Corel.Interop.VGCore
 	public class Rulers
 	{
 		public cdrUnit HUnits { get; set; } = cdrUnit.cdrMillimeter;
-		public cdrUnit VUnits { get; set; } = cdrUnit.cdrMillimeter;
 	}
 
 	public partial class Document
@@ -238,14 +236,13 @@ namespace Corel.Interop.VGCore
 		{
 			var layer = new Layer(this, LayerName);
 			Layers.Items.Add(layer);
-			return layer;
+			return ActiveLayer = layer;
 		}
 	}
 
 	public class Layers : IEnumerable<Layer>
 	{
 		internal readonly List<Layer> Items = new List<Layer>();
-		public int Count => Items.Count;
 		public Layer this[object index] => index is string name ? Items.FirstOrDefault(l => l.Name == name) : Items[Convert.ToInt32(index) - 1];
 		public IEnumerator<Layer> GetEnumerator() => Items.GetEnumerator();
 		IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
@@ -372,7 +369,6 @@ namespace Corel.Interop.VGCore
 		private readonly List<Node> items;
 		internal Nodes(List<Node> items) { this.items = items; }
 		public int Count => items.Count;
-		public Node this[int index] => items[index - 1];
 		public IEnumerator<Node> GetEnumerator() => items.ToList().GetEnumerator();
 		IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
 	}
@@ -407,7 +403,7 @@ namespace Corel.Interop.VGCore
 		public object Value
 		{
 			get => shape.Name;
-			set { foreach (var s in shape.IsComposite ? shape.Children.ToList() : new List<Shape> { shape }) s.Name = value?.ToString(); }
+			set { foreach (var s in shape.Type == cdrShapeType.cdrSelectionShape ? shape.Children.ToList() : new List<Shape> { shape }) s.Name = value?.ToString(); }
 		}
 	}
 
@@ -574,9 +570,10 @@ namespace Corel.Interop.VGCore
 		/// <summary>Every shape here is a single path, so nothing splits.</summary>
 		public void BreakApart() { }
 
-		/// <summary>Replaces the shapes by one group standing where the front-most of them stood.</summary>
+		/// <summary>Replaces the shapes by one group standing where the front-most of them stood; a lone group stays as it is.</summary>
 		public Shape Group()
 		{
+			if (items.Count == 1 && items[0].Type == cdrShapeType.cdrGroupShape) return items[0];
 			var front = items.OrderBy(s => s.Owner.IndexOf(s)).First();
 			var group = new Shape(front.Layer, cdrShapeType.cdrGroupShape) { Owner = front.Owner };
 			front.Owner.Insert(front.Owner.IndexOf(front), group);

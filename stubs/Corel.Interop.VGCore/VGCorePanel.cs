@@ -311,7 +311,6 @@ namespace Corel.Interop.VGCore
 	{
 		private readonly Shape shape;
 		internal SubPaths(Shape shape) { this.shape = shape; }
-		public int Count => 1;
 		public SubPath this[int index] => new SubPath(shape);
 	}
 

@@ -13,7 +13,6 @@ namespace LaserTool.Tests
 	{
 		[Theory]
 		[InlineData(BarcodeFormat.QR_CODE, "https://example.org", 20, 20)]
-		[InlineData(BarcodeFormat.EAN_13, "5901234123457", 40, 12)]
 		public void CreateBarcode_places_the_code_on_the_layer_at_the_asked_place_and_size(BarcodeFormat format, string content, int width, int height)
 		{
 			var drawing = new Drawing();

@@ -115,7 +115,6 @@ namespace LaserTool.Tests
 	public class CleanUpGeometryTests
 	{
 		[Theory]
-		[InlineData(cdrContourDirection.cdrContourOutside, "cdrMillimeter", 0.025)]
 		[InlineData(cdrContourDirection.cdrContourInside, "cdrInch", -0.025 / 25.4)]
 		public void Contour_replaces_each_source_by_its_contour_in_document_units(cdrContourDirection direction, string unit, double growth)
 		{

@@ -1,6 +1,5 @@
 using LaserTool.Properties;
 using QLM;
-using QlmLicenseLib;
 using Xunit;
 
 namespace LaserTool.Tests
@@ -21,18 +20,17 @@ namespace LaserTool.Tests
 		}
 
 		[Fact]
-		public void Activation_is_refused_and_unlocks_no_feature()
+		public void Stored_keys_are_refused_and_still_ask_for_activation()
 		{
 			var validator = new LicenseValidator();
-			string response = "";
-			ILicenseInfo info = new LicenseInfo();
+			validator.QlmLicenseObject.StoreKeys("ANY-KEY", "ANY-COMPUTER-KEY");
+			bool needsActivation = false;
 			string message = "";
 
-			validator.QlmLicenseObject.ActivateLicense("https://licensing.example/qlmlicenseserver/qlmservice.asmx", "ANY-KEY", "computer", "computer", "5.0.00", "", ref response);
+			bool valid = validator.ValidateLicenseAtStartup("computer", ref needsActivation, ref message);
 
-			Assert.False(validator.QlmLicenseObject.ParseResults(response, ref info, ref message));
-			Assert.Equal(0, validator.QlmLicenseObject.Features);
-			Assert.Equal("", info.ComputerKey);
+			Assert.False(valid);
+			Assert.True(needsActivation);
 		}
 	}
 }
