@@ -223,7 +223,7 @@ namespace Corel.Interop.VGCore
 		{
 			Document = document;
 			Layers = new Layers();
-			ActiveLayer = CreateLayer("Layer 1");
+			CreateLayer("Layer 1");
 		}
 
 		public Document Document { get; }
