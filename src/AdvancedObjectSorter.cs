@@ -149,7 +149,8 @@ namespace LaserTool
 			{
 				Bi = i + 1;
 				Shape B = LetterSR[Bi];
-				if (Bi == Ai)
+				// Shapes that an earlier group already claimed stay in it.
+				if (Bi == Ai || (int)Larray[i, 0] != 0)
 				{
 					continue;
 				}
@@ -193,7 +194,7 @@ namespace LaserTool
 			{
 				Bi = i + 1;
 				Shape shape = LetterSR[Bi];
-				if ((int)Larray[i, 0] > Ai)
+				if ((int)Larray[i, 0] != 0 && (int)Larray[i, 0] != GroupCount)
 				{
 					continue;
 				}

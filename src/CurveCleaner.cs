@@ -75,7 +75,6 @@ namespace LaserTool
                     OnUpdateUInfo(string.Format(Properties.Language.ApplyingContourCaption, progressValue));
                 }
 
-                if (shapes.Count > 0) { ShapesToDelete.AddRange(shapes); }
                 CorelAppExtension.BoostFinish(corelApp, true);
             }
             catch (Exception ex)
@@ -89,9 +88,8 @@ namespace LaserTool
 
         public void SelectSmartFillTool()
         {
-            // A null ActiveSelection makes this comparison false, so the method stops early only
-            // for an empty selection.
-            if (corelApp.ActiveSelection?.Shapes.Count == 0) { return; }
+            // The method stops early for a missing or empty selection.
+            if ((corelApp.ActiveSelection?.Shapes.Count ?? 0) == 0) { return; }
 
             var corelVersionMajor = corelApp.Application.VersionMajor;
             // The click-inside hint is shown only when the application's major version is above
@@ -133,6 +131,8 @@ namespace LaserTool
                     int count = ShapesToDelete.Count;
                     ShapesToDelete.CreateSelection();
                     ShapesToDelete.Delete();
+                    // The pieces are gone, so a second call has nothing left to delete.
+                    ShapesToDelete = corelApp.CreateShapeRange();
                     
                     string message = string.Format(Properties.Language.ObjectsDeleted, count);
                     OnUpdateUInfo(message);
@@ -152,8 +152,10 @@ namespace LaserTool
 
                 refreshedShapes.ApplyNoFill();
                 // BreakApart runs after the fill is removed, splitting combined curves into
-                // separate shapes that each get their own outline below.
+                // separate shapes; the selection is read again so each piece gets its own outline
+                // below.
                 refreshedShapes.BreakApart();
+                refreshedShapes = CorelAppExtension.GetActiveSelectionRange(corelApp);
 
                 foreach (Shape s in refreshedShapes)
                 {

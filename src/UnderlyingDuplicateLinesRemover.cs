@@ -2,8 +2,8 @@
  * Finds curves that lie exactly on top of others, then highlights, deletes or joins them.
  * FindUnderlyingDups ungroups the selection and converts it to curves. It marks every shape whose
  * position, size and node count match an earlier shape within 0.0001, plus any shape smaller than
- * that in both dimensions, and keeps them in ShapesToDelete. The highlight and delete steps reuse
- * that list and run the search first when it is empty, and deletion stores the remaining selection
+ * that in both dimensions, and keeps them in ShapesToDelete. The highlight and delete steps run the
+ * search again on the current selection, and deletion selects and stores the remaining shapes
  * for CloseOpenGeometries. The async wrappers run each step on a thread-pool task.
  */
 using Corel.Interop.VGCore;
@@ -48,6 +48,7 @@ namespace LaserTool
         public void FindUnderlyingDups()
         {
             ShapeRangeAfterDuplicatesRemoved = null;
+            ShapesToDelete = null;
 
             // Columns 0 to 4 hold the X, Y, width, height and node count of each shape kept as an
             // original.
@@ -68,8 +69,8 @@ namespace LaserTool
 
                 ShapeRange selRange = CorelAppExtension.GetActiveSelectionRange(corelApp);
 
-                // An empty selection ends the boost session and returns here with ShapesToDelete
-                // left as it was.
+                // An empty selection ends the boost session and returns here with no
+                // ShapesToDelete.
                 if (selRange.Count == 0)
                 {
                     CorelAppExtension.BoostFinish(corelApp, true);
@@ -171,12 +172,9 @@ namespace LaserTool
 
         public void HighlightUnderlyingDups()
         {
-            // The search runs when nothing is cached, so highlighting works without a prior Find
-            // call.
-            if (ShapesToDelete == null || ShapesToDelete.Count == 0)
-            {
-                FindUnderlyingDups();
-            }
+            // The search runs on every call, so highlighting works without a prior Find call and
+            // never reuses shapes of an earlier selection.
+            FindUnderlyingDups();
 
             try
             {
@@ -242,10 +240,7 @@ namespace LaserTool
 
         public void DeleteUnderlyingDups()
         {
-            if (ShapesToDelete == null || ShapesToDelete.Count == 0)
-            {
-                FindUnderlyingDups();
-            }
+            FindUnderlyingDups();
 
             try
             {
@@ -260,10 +255,13 @@ namespace LaserTool
             // The count is taken before Delete so the message reports the number of shapes
             // removed.
             int delCount = ShapesToDelete.Count;
+            ShapeRange remaining = CorelAppExtension.GetActiveSelectionRange(corelApp);
+            remaining.RemoveRange(ShapesToDelete);
             ShapesToDelete.CreateSelection();
-            // The marked shapes are selected before deletion, so the selection read afterwards
-            // holds what remains for CloseOpenGeometries.
             ShapesToDelete.Delete();
+            // The rest of the selection is selected again, so the selection read afterwards holds
+            // what remains for CloseOpenGeometries and for a contour that follows.
+            remaining.CreateSelection();
 
             var messageUdates = string.Format(Properties.Language.UnderlyingDuplicateLinesDeleted, delCount);
             OnUpdateUInfo(messageUdates);

@@ -518,7 +518,7 @@ namespace Corel.Interop.VGCore
 		public void Delete()
 		{
 			if (Type == cdrShapeType.cdrSelectionShape) { new ShapeRange(App, Children).Delete(); return; }
-			Owner?.Remove(this);
+			if (Owner?.Remove(this) == false) throw new InvalidOperationException("The shape has been deleted.");
 			Doc?.Selected.Remove(this);
 		}
 

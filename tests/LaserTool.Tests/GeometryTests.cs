@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Threading.Tasks;
 using Corel.Interop.VGCore;
@@ -11,26 +12,23 @@ namespace LaserTool.Tests
 {
 	public class SortTests
 	{
-		/// <summary>Two rows of three; the middle shape of the upper row stands 1 higher.</summary>
-		private static Drawing TwoRows()
-		{
-			var drawing = new Drawing();
-			var shapes = new[]
-			{
-				drawing.Box("b3", 40, 80), drawing.Box("a2", 20, 101), drawing.Box("b1", 0, 80),
-				drawing.Box("a3", 40, 100), drawing.Box("b2", 20, 80), drawing.Box("a1", 0, 100),
-			};
-			drawing.Select(shapes);
-			return drawing;
-		}
+		/// <summary>Two rows of three boxes (name, left, top[, width, height], 10 x 10 unless given); the middle shape of the upper row stands 1 higher.</summary>
+		private const string TwoRows = "b3 40 80, a2 20 101, b1 0 80, a3 40 100, b2 20 80, a1 0 100";
 
 		[Theory]
-		[InlineData(SortTypeEnum.LeftToRightTopToBottom, "a2 a1 a3 b1 b2 b3")]
-		[InlineData(SortTypeEnum.TopToBottomLeftToRight, "a1 b1 a2 b2 a3 b3")]
-		[InlineData(SortTypeEnum.Smart, "a1 a2 a3 b1 b2 b3")]
-		public async Task Sort_restacks_the_selection_in_cutting_order(SortTypeEnum order, string frontToBack)
+		[InlineData(SortTypeEnum.LeftToRightTopToBottom, TwoRows, "a2 a1 a3 b1 b2 b3")]
+		[InlineData(SortTypeEnum.TopToBottomLeftToRight, TwoRows, "a1 b1 a2 b2 a3 b3")]
+		[InlineData(SortTypeEnum.Smart, TwoRows, "a1 a2 a3 b1 b2 b3")]
+		// A column, then a box level with its lower shape: the box starts a group of its own.
+		[InlineData(SortTypeEnum.Smart, "c1 50 100, c2 50 85, d 0 85", "c1 c2 d")]
+		// A row, then a tall box whose padded rectangle encloses the row's second shape.
+		[InlineData(SortTypeEnum.Smart, "a 0 100, x 50 100, g 45 99.5 20 40", "a x g")]
+		public async Task Sort_restacks_the_selection_in_cutting_order(SortTypeEnum order, string boxes, string frontToBack)
 		{
-			var drawing = TwoRows();
+			var drawing = new Drawing();
+			double N(string text) => double.Parse(text, CultureInfo.InvariantCulture);
+			drawing.Select(boxes.Split(',').Select(box => (box.Trim() + " 10 10").Split(' '))
+				.Select(b => drawing.Box(b[0], N(b[1]), N(b[2]), N(b[3]), N(b[4]))).ToArray());
 			var sorting = Task.Run(() => new ObjectSorter(drawing.App).Sort(order));
 
 			Assert.Same(sorting, await Task.WhenAny(sorting, Task.Delay(TimeSpan.FromSeconds(20))));
@@ -89,16 +87,22 @@ namespace LaserTool.Tests
 			Assert.Equal(new[] { "distinct", "original" }, drawing.Stacking);
 			Assert.Equal(Language.UnderlyingDuplicateLinesDeleted, info.Last());
 
-			drawing.App.ActiveLayer.Shapes.All().CreateSelection();
 			cleaner.CloseOpenGeometries();
 			Assert.Contains("CustomCommand ConvertTo JoinCurves 0.01", drawing.App.Calls);
 			Assert.Equal(Language.OpenGeometriesClosed, info.Last());
+			Assert.Equal(new[] { "original", "distinct" }, drawing.App.ActiveSelectionRange.Select(s => s.Name));
+
+			// A second pass searches the selection it is given, not the shapes the first one deleted.
+			drawing.Select(drawing.App.ActiveLayer.Shapes.First(s => s.Name == "distinct"), drawing.Box("copy of distinct", 30, 100));
+			cleaner.DeleteUnderlyingDups();
+			Assert.Equal(new[] { "distinct", "original" }, drawing.Stacking);
 		}
 
 		[Fact]
 		public void An_empty_selection_changes_nothing()
 		{
 			Draw();
+			cleaner.FindUnderlyingDups();
 			drawing.Select();
 			cleaner.HighlightUnderlyingDups();
 			cleaner.DeleteUnderlyingDups();
@@ -115,13 +119,16 @@ namespace LaserTool.Tests
 	public class CleanUpGeometryTests
 	{
 		[Theory]
-		[InlineData(cdrContourDirection.cdrContourInside, "cdrInch", -0.025 / 25.4)]
-		public void Contour_replaces_each_source_by_its_contour_in_document_units(cdrContourDirection direction, string unit, double growth)
+		[InlineData(cdrContourDirection.cdrContourInside, "cdrInch", -0.025 / 25.4, false)]
+		// The exact copy of "a" goes first; the contour still takes what remains.
+		[InlineData(cdrContourDirection.cdrContourOutside, "cdrMillimeter", 0.025, true)]
+		public void Contour_replaces_each_source_by_its_contour_in_document_units(cdrContourDirection direction, string unit, double growth, bool deleteDuplicates)
 		{
 			var drawing = new Drawing(unit);
-			drawing.Select(drawing.Box("a", 0, 100), drawing.Box("b", 20, 100, 4, 2));
+			drawing.Select(new[] { drawing.Box("a", 0, 100), drawing.Box("b", 20, 100, 4, 2) }
+				.Concat(deleteDuplicates ? new[] { drawing.Box("copy of a", 0, 100) } : new Shape[0]).ToArray());
 
-			new CurveCleaner(drawing.App).ApplyContour(direction, 0.025, true, false);
+			new CurveCleaner(drawing.App).ApplyContour(direction, 0.025, true, deleteDuplicates);
 
 			var left = drawing.App.ActiveLayer.Shapes.OrderBy(s => s.LeftX).ToList();
 			Assert.Equal(2, left.Count);
@@ -147,6 +154,8 @@ namespace LaserTool.Tests
 
 			cleaner.ApplyContour(cdrContourDirection.cdrContourOutside, 0.025, true, false);
 			drawing.Box("kept", 50, 50);
+			cleaner.DeleteOldObjects();
+			Assert.Equal(new[] { "kept" }, drawing.Stacking);
 			cleaner.DeleteOldObjects();
 			Assert.Equal(new[] { "kept" }, drawing.Stacking);
 		}
