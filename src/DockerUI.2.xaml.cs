@@ -590,7 +590,7 @@ namespace LaserTool
                     corelApp.ActiveLayer.Shapes.All().CreateSelection();
                     // The Y offset is negated so that a positive value moves the grid down, the
                     // same way the rows grow.
-                    if (!(OriginOffsetX + OriginOffsetY == 0))
+                    if (!(OriginOffsetX == 0 && OriginOffsetY == 0))
                     {
                         corelApp.ActiveSelection.Shapes.All().Move(OriginOffsetX, 0 - OriginOffsetY);
                     }
@@ -726,6 +726,7 @@ namespace LaserTool
                 }
                 corelApp.ActivePage.Layers[userUsedLayerName].Activate();
             }
+            process.Dispose();
 
            
 
@@ -735,7 +736,7 @@ namespace LaserTool
         /// <summary>
         /// Runs when the capture program exits. It recreates "FullView Layer", creating it directly
         /// if the delete fails. It imports the captured frame, sizes it, and positions it from the
-        /// SmartEYES offset boxes. It locks the active layer against editing and printing, then
+        /// SmartEYES offset boxes. It locks "FullView Layer" against editing and printing, then
         /// reactivates the user's layer above the background. Errors in that last step are ignored.
         /// </summary>
         void process_Exited(object sender, EventArgs e)
@@ -782,8 +783,9 @@ namespace LaserTool
                 sh.SetPosition(xOffset, yOffset);
             }));
 
-            corelApp.ActiveLayer.Editable = false;
-            corelApp.ActiveLayer.Printable = false;
+            // Named, because the click handler may have made the user's layer active by now.
+            corelApp.ActivePage.Layers["FullView Layer"].Editable = false;
+            corelApp.ActivePage.Layers["FullView Layer"].Printable = false;
 
             try
             {
@@ -901,9 +903,9 @@ namespace LaserTool
                               + e.Text 
                               + textBox.Text.Substring(textBox.SelectionStart + textBox.SelectionLength);
 
-            // Input is allowed if the result matches decimalRegex or starts with "-", so a minus
-            // sign can be typed before the digits.
-            if (!decimalRegex.IsMatch(future) && !future.StartsWith("-"))
+            // Input is allowed if the result, less one leading "-", matches decimalRegex, so a
+            // minus sign can be typed before the digits.
+            if (!decimalRegex.IsMatch(future.StartsWith("-") ? future.Substring(1) : future))
             {
                 e.Handled = true; // reject
             }

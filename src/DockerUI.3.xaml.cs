@@ -265,14 +265,14 @@ namespace LaserTool
                 origImg = null;
                 dplS.LeftX = x;
                 ImageConvertOK_Btn_Enabled = false;
-            }
 
-            // In invert mode the converted copy is selected and the same command ID as the
-            // sketch's second step runs on it.
-            if (Picture_Mode_Invert.IsChecked == true)
-            {
-                dplS.Selected = true;
-                corelApp.FrameWork.Automation.Invoke(id: "072684d2-fbeb-440e-9747-875fa76a4eea");
+                // In invert mode the converted copy of the open session is selected and the same
+                // command ID as the sketch's second step runs on it, once.
+                if (Picture_Mode_Invert.IsChecked == true)
+                {
+                    dplS.Selected = true;
+                    corelApp.FrameWork.Automation.Invoke(id: "072684d2-fbeb-440e-9747-875fa76a4eea");
+                }
             }
 
             // Combo boxes are stored as indexes and sliders as strings, so restoring them relies

@@ -879,25 +879,30 @@ namespace LaserTool
         {
 
             Optimize(true);
-            // The selection is read after Optimize(true), which has already set PreserveSelection
-            // to false.
-            var selection = corelApp.ActiveSelectionRange;
-            // The selector indices are zero-based and CircleT takes one-based modes, so the first
-            // entry in each list is passed as 1. IsChecked.Value throws if a check box is in the
-            // indeterminate (null) state.
-            CircleT(selection,
-                    Convert.ToInt32(RSModeSelector.SelectedIndex + 1),
-                    CB_Rhinestone_SharpCorner.IsChecked.Value,
-                    CB_Rhinestone_Distance.IsChecked.Value,
-                    CB_Rhinestone_Color.IsChecked.Value,
-                    TB_Rhinestone_FillColor.Text,
-                    RhinestoneCircleWidth,
-                    RhinestoneCircleHeight,
-                    RhinestoneCircleDistance,
-                    Convert.ToInt32(RSAngleModeSelector.SelectedIndex + 1),
-                    Convert.ToInt32(RSSHapeType.SelectedIndex + 1));
-
-            Optimize(false);
+            try
+            {
+                // The selection is read after Optimize(true), which has already set
+                // PreserveSelection to false.
+                var selection = corelApp.ActiveSelectionRange;
+                // The selector indices are zero-based and CircleT takes one-based modes, so the
+                // first entry in each list is passed as 1. IsChecked.Value throws if a check box is
+                // in the indeterminate (null) state; the batch is closed all the same.
+                CircleT(selection,
+                        Convert.ToInt32(RSModeSelector.SelectedIndex + 1),
+                        CB_Rhinestone_SharpCorner.IsChecked.Value,
+                        CB_Rhinestone_Distance.IsChecked.Value,
+                        CB_Rhinestone_Color.IsChecked.Value,
+                        TB_Rhinestone_FillColor.Text,
+                        RhinestoneCircleWidth,
+                        RhinestoneCircleHeight,
+                        RhinestoneCircleDistance,
+                        Convert.ToInt32(RSAngleModeSelector.SelectedIndex + 1),
+                        Convert.ToInt32(RSSHapeType.SelectedIndex + 1));
+            }
+            finally
+            {
+                Optimize(false);
+            }
         }
     }
 }

@@ -467,7 +467,7 @@ namespace LaserTool
 
             // Clears any br1 curves still on the page before new ones are named, since every later
             // step finds its working curves by that name.
-            corelApp.ActivePage.Shapes.FindShapes(Query: "br1").Delete();
+            corelApp.ActivePage.Shapes.FindShapes(Name: "br1").Delete();
             foreach (Shape itm in shpRnEr.Shapes)
             {
                 itm.ConvertToCurves();
@@ -492,7 +492,7 @@ namespace LaserTool
             // width 2 and distance 1.
             if (shrpcorner == true)
             {
-                foreach (Shape itm in corelApp.ActivePage.Shapes.FindShapes(Query: "br1"))
+                foreach (Shape itm in corelApp.ActivePage.Shapes.FindShapes(Name: "br1"))
                 {
                     foreach (Node vjx in itm.Curve.Nodes)
                     {
@@ -525,7 +525,7 @@ namespace LaserTool
 
             // Separates the pieces created by the corner breaks into their own shapes, since the
             // placement loop reads only SubPaths[1] of each.
-            foreach (Shape itm in corelApp.ActivePage.Shapes.FindShapes(Query: "br1"))
+            foreach (Shape itm in corelApp.ActivePage.Shapes.FindShapes(Name: "br1"))
             {
                 itm.BreakApart();
             }
@@ -534,7 +534,7 @@ namespace LaserTool
             ShapeRange shpRnErG = corelApp.CreateShapeRange();
             ShapeRange shpRnErG1 = corelApp.CreateShapeRange();
 
-            foreach (Shape itm in corelApp.ActivePage.Shapes.FindShapes(Query: "br1"))
+            foreach (Shape itm in corelApp.ActivePage.Shapes.FindShapes(Name: "br1"))
             {
                 double lenNbezier = itm.DisplayCurve.Length;
                 // Convert.ToInt64 rounds to the nearest whole number, and the decrement undoes a
@@ -618,7 +618,10 @@ namespace LaserTool
                         {
                             ci.Outline.Color.HexValue = fillC;
                         }
-                        ci.Outline.BehindFill = true;
+                        if (needCutCond == 0)
+                        {
+                            ci.Outline.BehindFill = true;
+                        }
 
                         // A temporary outside contour at distance − 0.1 is separated into its own
                         // shape, and the first earlier bead touching both the new bead and that
@@ -678,7 +681,7 @@ namespace LaserTool
                 }
             }
             // Removes the working br1 curves, leaving the beads and the duplicated artwork.
-            corelApp.ActivePage.Shapes.FindShapes(Query: "br1").Delete();
+            corelApp.ActivePage.Shapes.FindShapes(Name: "br1").Delete();
         }
 
         /// <summary>
@@ -744,8 +747,11 @@ namespace LaserTool
 
             foreach (string keyPath in registryKeyPaths)
             {
-                string executablePath = ReadLaserImagePathFromRegistry(Microsoft.Win32.Registry.LocalMachine, keyPath) ??
-                    ReadLaserImagePathFromRegistry(Microsoft.Win32.Registry.CurrentUser, keyPath);
+                string executablePath = ReadLaserImagePathFromRegistry(Microsoft.Win32.Registry.LocalMachine, keyPath);
+                if (string.IsNullOrWhiteSpace(executablePath) || !File.Exists(executablePath))
+                {
+                    executablePath = ReadLaserImagePathFromRegistry(Microsoft.Win32.Registry.CurrentUser, keyPath);
+                }
 
                 if (!string.IsNullOrWhiteSpace(executablePath) && File.Exists(executablePath))
                 {

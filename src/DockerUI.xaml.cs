@@ -521,9 +521,9 @@ namespace LaserTool
         }
 
         /// <summary>
-        /// Fills the workpiece with copies. It counts how many selection-sized tiles plus one gap
-        /// fit along each axis, stores the results in the count properties (which saves them), then
-        /// runs the same copy job as BtnCopy_Click.
+        /// Fills the workpiece with copies. It counts how many selection-sized tiles, a gap between
+        /// each two, fit along each axis, stores the results in the count properties (which saves
+        /// them), then runs the same copy job as BtnCopy_Click.
         /// </summary>
         private void BtnCopy_AutoFill_Click(object sender, RoutedEventArgs e)
         {
@@ -540,11 +540,11 @@ namespace LaserTool
                 corelApp.ActiveDocument.Unit = corelApp.ActiveDocument.Rulers.HUnits;
                 double shapeWidth = corelApp.ActiveSelection.SizeWidth;
                 double shapeHeight = corelApp.ActiveSelection.SizeHeight;
-                // The int cast truncates, so partial tiles are dropped. A workpiece 300 wide,
-                // artwork 40 wide and a gap of 5 give 300 / 45 = 6.67, so 6 copies. Every tile,
-                // including the last, is budgeted with its trailing gap.
-                CopyCountX = (int)(WorkPieceSizeX / (shapeWidth + CopyOffsetX));
-                CopyCountY = (int)(WorkPieceSizeY / (shapeHeight + CopyOffsetY));
+                // The int cast truncates, so partial tiles are dropped. The last tile needs no
+                // trailing gap: a workpiece 90 wide, artwork 40 wide and a gap of 10 give
+                // (90 + 10) / 50 = 2 copies.
+                CopyCountX = (int)((WorkPieceSizeX + CopyOffsetX) / (shapeWidth + CopyOffsetX));
+                CopyCountY = (int)((WorkPieceSizeY + CopyOffsetY) / (shapeHeight + CopyOffsetY));
 
                 CopySimpleSign().Await(HandleException);
             }
@@ -877,7 +877,10 @@ namespace LaserTool
                         }
                         catch (Exception)
                         {
+                            // This stage fails too: no half-expanded table is left for the copy job.
                             TB_Info.Text = resourceManager.GetString("ErrorXCopyMustBeANumber");
+                            DtTbl.Clear();
+                            return;
                         }
                         if (numOfDuplicates > 1)
                         {
