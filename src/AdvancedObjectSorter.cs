@@ -60,6 +60,11 @@ namespace LaserTool
 			TopSort(ref selection);
 			LetterSR = selection;
 			LetterCount = LetterSR.Shapes.Count;
+			// With nothing selected there is nothing to group or average.
+			if (LetterCount == 0)
+			{
+				return;
+			}
 			for (int i = 1; i <= LetterCount; i++)
 			{
 				AvHeight += LetterSR[i].SizeHeight;
