@@ -12,7 +12,8 @@ namespace LaserTool.Tests
 {
 	public class SortTests
 	{
-		/// <summary>Two rows of three boxes (name, left, top[, width, height], 10 x 10 unless given); the middle shape of the upper row stands 1 higher.</summary>
+		/// <summary>Two rows of three; the middle shape of the upper row stands 1 higher. A box reads name, left,
+		/// top[, width, height], 10 x 10 unless given.</summary>
 		private const string TwoRows = "b3 40 80, a2 20 101, b1 0 80, a3 40 100, b2 20 80, a1 0 100";
 
 		[Theory]
