@@ -104,7 +104,7 @@ namespace LaserTool
             corelApp.ActiveWindow.Activate();
 
             // activate smart fill tool
-            corelApp.FrameWork.Automation.InvokeItem("af052244-1121-4a82-b0d2-194106db742a");
+            corelApp.FrameWork.Automation.InvokeItem(Core.InvokeNumber.SmartFillTool);
 
             // update message
             OnUpdateUInfo(string.Format(Properties.Language.SelectSmartFillToolCaption));
@@ -161,7 +161,7 @@ namespace LaserTool
                 {
                     // Each shape gets a 0.003-wide red outline, and the remaining arguments are
                     // left undefined.
-                    s.Outline.SetProperties(0.003, null, corelApp.Application.CreateRGBColor(255, 0, 0), null, null, cdrTriState.cdrUndefined, cdrTriState.cdrUndefined, cdrOutlineLineCaps.cdrOutlineUndefinedLineCaps, cdrOutlineLineJoin.cdrOutlineUndefinedLineJoin, -9999, 0, -1, 0, 0);
+                    s.Outline.SetProperties(Core.PenWidth.HairLine, null, corelApp.Application.CreateRGBColor(255, 0, 0), null, null, cdrTriState.cdrUndefined, cdrTriState.cdrUndefined, cdrOutlineLineCaps.cdrOutlineUndefinedLineCaps, cdrOutlineLineJoin.cdrOutlineUndefinedLineJoin, -9999, 0, -1, 0, 0);
                 }
                 
                 refreshedShapes.Group();

@@ -10,6 +10,7 @@
  */
 using Corel.Interop.VGCore;
 using LaserTool.Properties;
+using LaserTool.Core;
 using System;
 using System.ComponentModel;
 using System.Diagnostics.Eventing.Reader;
@@ -76,7 +77,7 @@ namespace LaserTool
                 {
                     TB_Info.Text = Properties.Language.FirstStepSetSaturation_Sketch;
                 }
-                corelApp.FrameWork.Automation.Invoke(id: "aee88264-894b-4272-8585-c2aef55ca37c");
+                corelApp.FrameWork.Automation.Invoke(id: InvokeNumber.HueSatLigthness);
 
                 if (corelVersion > 17)
                 {
@@ -92,7 +93,7 @@ namespace LaserTool
                 dplS = origImg.Duplicate();
                 origImg.Selected = false;
                 dplS.Selected = true;
-                corelApp.FrameWork.Automation.Invoke(id: "072684d2-fbeb-440e-9747-875fa76a4eea");
+                corelApp.FrameWork.Automation.Invoke(id: InvokeNumber.invertColorsGuid);
                 if (corelVersion > 17)
                 {
                     corelApp.FrameWork.ShowMessageBox(Properties.Language.ThirdStepInverseDuplicate_Sketch);
@@ -108,7 +109,7 @@ namespace LaserTool
                 dplS.Transparency.MergeMode = cdrMergeMode.cdrMergeDodge;
                 dplS.OrderFrontOf(origImg);
                dplS.Selected = true;
-                corelApp.FrameWork.Automation.Invoke(id: "a0f20985-2078-4629-98ed-ffc91fa4c0bd");
+                corelApp.FrameWork.Automation.Invoke(id: InvokeNumber.GaussianBlur);
                 if (corelVersion > 17)
                 {
                     corelApp.FrameWork.ShowMessageBox(Properties.Language.FourthStepDuplicate_Sketch);
@@ -150,7 +151,7 @@ namespace LaserTool
         /// </summary>
         private void Edit_Click(object sender, RoutedEventArgs e)
         {
-            corelApp.FrameWork.Automation.Invoke(id: "1aaa4018-7393-482f-82df-ee350929c4c3");
+            corelApp.FrameWork.Automation.Invoke(id: InvokeNumber.EditImage);
             if (corelVersion > 17)
             {
                 corelApp.FrameWork.ShowMessageBox(Properties.Language.Edit_Sketch);
@@ -271,7 +272,7 @@ namespace LaserTool
                 if (Picture_Mode_Invert.IsChecked == true)
                 {
                     dplS.Selected = true;
-                    corelApp.FrameWork.Automation.Invoke(id: "072684d2-fbeb-440e-9747-875fa76a4eea");
+                    corelApp.FrameWork.Automation.Invoke(id: InvokeNumber.invertColorsGuid);
                 }
             }
 

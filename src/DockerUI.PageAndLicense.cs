@@ -127,7 +127,7 @@ namespace LaserTool
                 }
                 // Gives the application's active shape a 0.003 blue outline with no arrowheads and
                 // butt caps.
-                corelApp.ActiveShape.Outline.SetProperties(0.003, corelApp.OutlineStyles[0], corelApp.CreateRGBColor(0, 0, 255), corelApp.ArrowHeads[0], corelApp.ArrowHeads[0], Corel.Interop.VGCore.cdrTriState.cdrUndefined, Corel.Interop.VGCore.cdrTriState.cdrUndefined, Corel.Interop.VGCore.cdrOutlineLineCaps.cdrOutlineButtLineCaps, Corel.Interop.VGCore.cdrOutlineLineJoin.cdrOutlineUndefinedLineJoin, -9999, 100, -1, 0, 0);
+                corelApp.ActiveShape.Outline.SetProperties(Core.PenWidth.HairLine, corelApp.OutlineStyles[0], corelApp.CreateRGBColor(0, 0, 255), corelApp.ArrowHeads[0], corelApp.ArrowHeads[0], Corel.Interop.VGCore.cdrTriState.cdrUndefined, Corel.Interop.VGCore.cdrTriState.cdrUndefined, Corel.Interop.VGCore.cdrOutlineLineCaps.cdrOutlineButtLineCaps, Corel.Interop.VGCore.cdrOutlineLineJoin.cdrOutlineUndefinedLineJoin, -9999, 100, -1, 0, 0);
 
             }
         }

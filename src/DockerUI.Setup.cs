@@ -88,8 +88,8 @@ namespace LaserTool
         private double _copyCountX = 0;
         private double _copyCountY = 0;
         private string selectedLaser = "Laser";
-        public int MarkMode = 2;
-        public int HolesCount = 0;
+        public int MarkMode = MarkType.Circle;
+        public int HolesCount = xHoles.FourHoles;
         private string level = "";
         /// <summary>
         /// Holds "mm" or "inch" once CheckUnits has seen an open document, and stays empty

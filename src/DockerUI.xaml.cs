@@ -266,7 +266,7 @@ namespace LaserTool
                             // With the selection at X=100, Y=200, 50 wide and 120 high (mm), the
                             // top-left square is centred at (87.5, 210) and spans 86.25 to 88.75
                             // by 208.75 to 211.25, and the bottom row sits at Y=70.
-                            case 0:
+                            case MarkType.Square:
                                 corelApp.ActiveLayer.CreateRectangle(
                                 shapesPositionX - markSpread - markSize / 2,
                                 shapesPositionY + markSpreadVert + markSize / 2,
@@ -317,7 +317,7 @@ namespace LaserTool
                                 break;
                             // Ellipses use markOffsetFromOut as their diameter and are centred at
                             // the same positions as the squares.
-                            case 2:
+                            case MarkType.Circle:
                                 corelApp.ActiveLayer.CreateEllipse(
                                     shapesPositionX - markSpread - markOffsetFromOut / 2,
                                     shapesPositionY + markSpreadVert + markOffsetFromOut / 2,
@@ -365,7 +365,7 @@ namespace LaserTool
                             // Each bar is markSizeSmall long and markLineWidth thick. It is then
                             // duplicated and rotated 90 degrees, so the pair forms a cross centred
                             // on the mark position.
-                            case 1:
+                            case MarkType.Cross:
                                 corelApp.ActiveLayer.CreateRectangle(
                                     shapesPositionX - markSpread - markSizeSmall / 2,
                                     shapesPositionY + markSpreadVert + markLineWidth / 2,
