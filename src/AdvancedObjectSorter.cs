@@ -146,7 +146,7 @@ namespace LaserTool
 		private void GroupTest()
 		{
 			ShapeRange GrSR = corelApp.CreateShapeRange();
-			((IVGShape)LetterSR[Ai]).GetBoundingBox(out AX, out AY, out AW, out AH, Align: false);
+			LetterSR[Ai].GetBoundingBox(out AX, out AY, out AW, out AH, Align: false);
 			GrSR.Add(LetterSR[Ai]);
 			// 1: direction not known yet, 2: horizontal group, 3: vertical group.
 			int groupType = 1;
@@ -159,7 +159,7 @@ namespace LaserTool
 				{
 					continue;
 				}
-				((IVGShape)B).GetBoundingBox(out BX, out BY, out BW, out BH, Align: false);
+				B.GetBoundingBox(out BX, out BY, out BW, out BH, Align: false);
 				if (groupType == 2 || groupType == 1)
 				{
 					// Horizontal match. If A has AY = 10 and AH = 4, then B needs BY >= 8, BY + BH
@@ -186,15 +186,15 @@ namespace LaserTool
 						GrSR.Add(B);
 						Larray[i, 0] = GroupCount;
 						groupType = 3;
-						((IVGShape)B).GetBoundingBox(out AX, out AY, out AW, out AH, Align: false);
+						B.GetBoundingBox(out AX, out AY, out AW, out AH, Align: false);
 					}
 				}
 			}
 			// This is the same range object as GrSR, so shapes added by the containment pass below
 			// are also sorted and appended to FinalSR.
 			ShapeRange shapeRange = GrSR;
-			((IVGShapeRange)shapeRange).GetBoundingBox(out GX, out GY, out GW, out GH, Align: false);
-			GS = ((IVGLayer)corelApp.ActiveLayer).CreateRectangle(GX - Padding * 0.25, GY + GH + Padding * 0.5, GX + GW + Padding * 0.25, GY - Padding * 0.25, 0.0, 0.0, 0.0, 0.0);
+			shapeRange.GetBoundingBox(out GX, out GY, out GW, out GH, Align: false);
+			GS = corelApp.ActiveLayer.CreateRectangle(GX - Padding * 0.25, GY + GH + Padding * 0.5, GX + GW + Padding * 0.25, GY - Padding * 0.25, 0.0, 0.0, 0.0, 0.0);
 			for (int i = 0; i < LetterCount; i++)
 			{
 				Bi = i + 1;

@@ -194,7 +194,7 @@ namespace LaserTool
                 {
                     // The "xcopy" column is not a field on the label, so it is skipped in any
                     // letter case.
-                    if (kvp.Key.ToString().ToLower().Equals("xcopy")) continue;
+                    if (kvp.Key.ToLower().Equals("xcopy")) continue;
 
                     var shapes = selectedShape.Shapes.Count != 0 ? selectedShape.Shapes : shapeRange.Shapes;
 
@@ -248,8 +248,8 @@ namespace LaserTool
             {
                 double horizontalPoint = 0;
                 var lnLabelid =
-                    Convert.ToInt32((Convert.ToDouble(rowNumber) - 1) *
-                                    Convert.ToDouble(CopyCountX));
+                    Convert.ToInt32((rowNumber - 1) *
+                                    CopyCountX);
 
                 var barcodeGenerator = new CodeGenerator.CodeGenerator(corelApp);
 
@@ -299,7 +299,7 @@ namespace LaserTool
 
 
                         {
-                            if (kvp.Key.ToString().ToLower().Equals("xcopy")) continue;
+                            if (kvp.Key.ToLower().Equals("xcopy")) continue;
                             
                             // resolve in the *selection* via dictionaries
                             Shape s1 = null;

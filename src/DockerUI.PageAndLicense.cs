@@ -888,7 +888,7 @@ namespace LaserTool
                 // first entry in each list is passed as 1. IsChecked.Value throws if a check box is
                 // in the indeterminate (null) state; the batch is closed all the same.
                 CircleT(selection,
-                        Convert.ToInt32(RSModeSelector.SelectedIndex + 1),
+                        RSModeSelector.SelectedIndex + 1,
                         CB_Rhinestone_SharpCorner.IsChecked.Value,
                         CB_Rhinestone_Distance.IsChecked.Value,
                         CB_Rhinestone_Color.IsChecked.Value,
@@ -896,8 +896,8 @@ namespace LaserTool
                         RhinestoneCircleWidth,
                         RhinestoneCircleHeight,
                         RhinestoneCircleDistance,
-                        Convert.ToInt32(RSAngleModeSelector.SelectedIndex + 1),
-                        Convert.ToInt32(RSSHapeType.SelectedIndex + 1));
+                        RSAngleModeSelector.SelectedIndex + 1,
+                        RSSHapeType.SelectedIndex + 1);
             }
             finally
             {

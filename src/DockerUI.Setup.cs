@@ -556,7 +556,7 @@ namespace LaserTool
                     for (var i = 0; i <= maxdistSubpath; i++)
                     {
                         double xmit, ymit;
-                        double tmitxx = (double)i / (double)maxdistSubpath;
+                        double tmitxx = (double)i / maxdistSubpath;
                         // The bead centre sits at fraction i / maxdistSubpath of the subpath, so
                         // the first and last beads land exactly on its ends.
                         curSubpath.GetPointPositionAt(out xmit, out ymit, tmitxx, cdrSegmentOffsetType.cdrRelativeSegmentOffset);

@@ -608,7 +608,7 @@ namespace LaserTool
             }
             catch (Exception ex)
             {
-                TB_Info.Text = ex.Message.ToString();
+                TB_Info.Text = ex.Message;
             }
         }
 
@@ -647,9 +647,9 @@ namespace LaserTool
                             Shape shRct = corelApp.ActiveLayer.CreateArtisticText(0, 0, $"|{DtTbl.Columns[col.Ordinal].ToString()}|");
                             shRct.SetBoundingBox(
                             colPosition,
-                            (double)0,
+                            0,
                             size.Width,
-                            (double)size.Height,
+                            size.Height,
                             false,
                             cdrReferencePoint.cdrCenter);
                             shRct.Name = DtTbl.Columns[col.Ordinal].ToString();

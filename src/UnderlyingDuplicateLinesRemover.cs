@@ -230,7 +230,7 @@ namespace LaserTool
 
                 curID++;
                 // Integer arithmetic: with 3 marked shapes, the bar reads 33, 66 and 100.
-                OnUpdateProgressBar(Convert.ToInt32((curID * 100 / ShapesToDelete.Count)));
+                OnUpdateProgressBar(curID * 100 / ShapesToDelete.Count);
                 OnUpdateUInfo(String.Format(Properties.Language.DuplicateLinesHighlighted, curID));
             }
             OnUpdateUInfo(Properties.Language.AllDuplicateLinesHighlighted);

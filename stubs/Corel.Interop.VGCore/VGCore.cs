@@ -26,21 +26,6 @@ namespace Corel.Interop.VGCore
 	public enum cdrReferencePoint { cdrTopRight = 1, cdrTopMiddle, cdrTopLeft, cdrMiddleLeft, cdrBottomLeft, cdrBottomMiddle, cdrBottomRight, cdrMiddleRight, cdrCenter }
 	public enum cdrFilter { cdrAutoSense = 0, cdrPNG = 802 }
 
-	public interface IVGShape
-	{
-		void GetBoundingBox(out double x, out double y, out double Width, out double Height, bool Align = false);
-	}
-
-	public interface IVGShapeRange
-	{
-		void GetBoundingBox(out double x, out double y, out double Width, out double Height, bool Align = false);
-	}
-
-	public interface IVGLayer
-	{
-		Shape CreateRectangle(double Left, double Top, double Right, double Bottom, double CornerUL = 0, double CornerUR = 0, double CornerLR = 0, double CornerLL = 0);
-	}
-
 	/// <summary>Gives Application its own Application property, which C# lets only a base class declare.</summary>
 	public abstract class ApplicationBase
 	{
@@ -248,7 +233,7 @@ namespace Corel.Interop.VGCore
 		IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
 	}
 
-	public partial class Layer : IVGLayer
+	public partial class Layer
 	{
 		internal readonly List<Shape> Items = new List<Shape>();
 
@@ -433,7 +418,7 @@ namespace Corel.Interop.VGCore
 		}
 	}
 
-	public partial class Shape : IVGShape
+	public partial class Shape
 	{
 		internal List<Node> Points = new List<Node>();
 		internal List<Shape> Children = new List<Shape>();
@@ -541,7 +526,7 @@ namespace Corel.Interop.VGCore
 	}
 
 	/// <summary>An ordered set of shapes; indexes start at 1.</summary>
-	public partial class ShapeRange : IVGShapeRange, IEnumerable<Shape>
+	public partial class ShapeRange : IEnumerable<Shape>
 	{
 		private readonly Application app;
 		private readonly List<Shape> items = new List<Shape>();

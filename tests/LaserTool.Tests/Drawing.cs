@@ -23,7 +23,7 @@ namespace LaserTool.Tests
 
 		public Shape Box(string name, double left, double top, double width = 10, double height = 10)
 		{
-			Shape shape = ((IVGLayer)App.ActiveLayer).CreateRectangle(left, top, left + width, top - height);
+			Shape shape = App.ActiveLayer.CreateRectangle(left, top, left + width, top - height);
 			shape.Name = name;
 			return shape;
 		}
