@@ -91,10 +91,9 @@ namespace LaserTool
             // The method stops early for a missing or empty selection.
             if ((corelApp.ActiveSelection?.Shapes.Count ?? 0) == 0) { return; }
 
-            var corelVersionMajor = corelApp.Application.VersionMajor;
             // The click-inside hint is shown only when the application's major version is above
             // 17.
-            if (corelVersionMajor > 17)
+            if (corelApp.Application.VersionMajor > 17)
             {
                 corelApp.FrameWork.ShowMessageBox(LaserTool.Properties.Language.ClickInsideGeometry, null, 0, null, null, null, cuiMessageBoxFlags.Default, null);
             }
@@ -134,8 +133,7 @@ namespace LaserTool
                     // The pieces are gone, so a second call has nothing left to delete.
                     ShapesToDelete = corelApp.CreateShapeRange();
                     
-                    string message = string.Format(Properties.Language.ObjectsDeleted, count);
-                    OnUpdateUInfo(message);
+                    OnUpdateUInfo(string.Format(Properties.Language.ObjectsDeleted, count));
                 }
             }
             finally { CorelAppExtension.BoostFinish(corelApp, refreshWindow: true); }

@@ -67,12 +67,12 @@ namespace LaserTool
                 // offsets used later share the unit the user sees.
                 corelApp.ActiveDocument.Unit = corelApp.ActiveDocument.Rulers.HUnits;
                 corelApp.ActiveSelection.Shapes.All().CreateSelection();
-                var selectedShape = corelApp.ActiveSelection.Shapes.All().Group();
+                corelApp.ActiveSelection.Shapes.All().Group();
                 _xSize = corelApp.ActiveSelection.SizeWidth;
                 _ySize = corelApp.ActiveSelection.SizeHeight;
 
                 ShapeRange selectionRange = corelApp.ActiveSelectionRange;
-                Shape selShape = selectionRange.Group();
+                selectionRange.Group();
 
 
                 // If reading the row count throws, its message is shown and nothing is copied.
@@ -181,7 +181,6 @@ namespace LaserTool
         /// </summary>
         private bool ValidateDataTableRowWithShapes(IEnumerable<object> ShapesData, ShapeRange shapeRange)
         {
-            var BarcodeWritterFormatSupported = Enum.GetNames(typeof(BarcodeFormat)).Except(CodeGenerator.CodeGenerator.GetBitmapRendererEncoderUnsupportedFormatsList()).ToList();
             var isValid = true;
             // When grouping leaves children, those are searched. Otherwise the range's own shapes
             // are used.
@@ -227,7 +226,7 @@ namespace LaserTool
                 // decides whether CopySign continues.
                 RunOnUIThread(new Action(() =>
                 {
-                    var returnValue = MessageBox.MsgShow(corelApp,msg, Properties.Language.ShapeNameErrorCaption,MessageBox.DialogButtons.Ok);
+                    MessageBox.MsgShow(corelApp,msg, Properties.Language.ShapeNameErrorCaption,MessageBox.DialogButtons.Ok);
                     TB_Info.Text = msg;
                 }));
             }
@@ -581,8 +580,7 @@ namespace LaserTool
 
                                 duplicateShape.Move(x * (copyWidth + CopyOffsetX), 0 - (y * (copyHeight + CopyOffsetY)));
                                 await Task.Delay(3);
-                                var progessValue = Convert.ToInt32((++count) / _copyCountTotal * 99);
-                                progress.Report(progessValue);
+                                progress.Report(Convert.ToInt32((++count) / _copyCountTotal * 99));
                             }
                         }
                     }

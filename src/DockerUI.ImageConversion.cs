@@ -124,12 +124,9 @@ namespace LaserTool
                 dplS.AddToSelection();
                 origImg.AddToSelection();
 
-                int originalDpi;
-                
                 // The merged bitmap keeps the original's horizontal resolution, so its pixel
                 // density matches the source picture.
-                originalDpi = origImg.Bitmap.ResolutionX;
-                dplS = corelApp.ActiveSelection.ConvertToBitmapEx(cdrImageType.cdrRGBColorImage, false, true, originalDpi, (cdrAntiAliasingType)imgAntialiasingType, false);
+                dplS = corelApp.ActiveSelection.ConvertToBitmapEx(cdrImageType.cdrRGBColorImage, false, true, origImg.Bitmap.ResolutionX, (cdrAntiAliasingType)imgAntialiasingType, false);
                 dplS.Transparency.ApplyUniformTransparency(0);
                 dplS.Transparency.MergeMode = cdrMergeMode.cdrMergeMultiply;
                 // Each pass duplicates the previous copy, giving four more copies of the merged

@@ -788,10 +788,9 @@ namespace LaserTool
                 {
                     rhinestone_Fill_Color = rhinestone_Fill_Color.Insert(0, "#");
                 }
-                BrushConverter rhinestoneConverter = new BrushConverter();
                 // BrushConverter throws for text it cannot parse, so an unreadable colour leaves
                 // _rhinestoneFillColor unchanged. A null value throws earlier, at Contains.
-                Brush rhinestoneBrush = (Brush)rhinestoneConverter.ConvertFromString(rhinestone_Fill_Color);
+                new BrushConverter().ConvertFromString(rhinestone_Fill_Color);
 
                 _rhinestoneFillColor = value;
             }

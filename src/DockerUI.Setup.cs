@@ -439,8 +439,7 @@ namespace LaserTool
             if (rr == 2)
             {
                 var hh = width;
-                var h = height;
-                width = h;
+                width = height;
                 height = hh;
             }
 
@@ -532,7 +531,6 @@ namespace LaserTool
             // shpRnErG collects every bead placed so far across all pieces; it is the set the
             // end-point test and the overlap checks look at.
             ShapeRange shpRnErG = corelApp.CreateShapeRange();
-            ShapeRange shpRnErG1 = corelApp.CreateShapeRange();
 
             foreach (Shape itm in corelApp.ActivePage.Shapes.FindShapes(Name: "br1"))
             {

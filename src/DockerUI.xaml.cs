@@ -726,9 +726,7 @@ namespace LaserTool
             if (rows.Length == 0)
                 return dtTblTemp;
 
-            bool headerTabsReplaced;
-            string[] headers = SplitClipboardRow(rows[0], out headerTabsReplaced);
-            tabsReplaced = headerTabsReplaced;
+            string[] headers = SplitClipboardRow(rows[0], out tabsReplaced);
 
             foreach (string header in headers)
             {
@@ -828,8 +826,7 @@ namespace LaserTool
             ClearExcelDataGrid();
             TB_Info.Clear();
 
-            string clipboardText = null;
-            clipboardText = System.Windows.Clipboard.GetText(System.Windows.TextDataFormat.UnicodeText);
+            string clipboardText = System.Windows.Clipboard.GetText(System.Windows.TextDataFormat.UnicodeText);
 
             // The catch covers a null clipboard result, where reading Length throws.
             try
@@ -892,12 +889,11 @@ namespace LaserTool
                             // "copy 3", and the source row is left at "copy 4".
                             for (int k = 0; k < numOfDuplicates; k++)
                             {
-                                int dtRowPosition = DtTbl.Rows.IndexOf(dtRow);
                                 try
                                 {
                                     string rowValue = (string)dtRow[xCopyColIndex];
                                     DtTblTemp.ImportRow(dtRow);
-                                    dtRow["xCopy"] = dtRow["xCopy"].ToString().Replace(rowValue, "copy " + (k + 2).ToString()); ;
+                                    dtRow["xCopy"] = dtRow["xCopy"].ToString().Replace(rowValue, "copy " + (k + 2).ToString());
                                 }
                                 catch (Exception)
                                 {
@@ -945,8 +941,7 @@ namespace LaserTool
         /// </summary>
         private void DataGridExcel_AutoGeneratingColumn(object sender, DataGridAutoGeneratingColumnEventArgs e)
         {
-            string header = e.Column.Header.ToString();
-            e.Column.Header = header.Replace("_", "__");
+            e.Column.Header = e.Column.Header.ToString().Replace("_", "__");
         }
     }
 }

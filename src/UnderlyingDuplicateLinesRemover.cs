@@ -97,9 +97,7 @@ namespace LaserTool
                     OnUpdateProgressBar(Convert.ToInt32((curID/selRange.Count)*100));
                     x = s.PositionX;
                     y = s.PositionY;
-                    Curve c = s.Curve;
-                    Nodes n = c.Nodes;
-                    pts = n.Count;
+                    pts = s.Curve.Nodes.Count;
                     w = s.SizeWidth;
                     h = s.SizeHeight;
                     Found = false;
@@ -130,8 +128,7 @@ namespace LaserTool
                                             {
                                                 ShapesToDelete.Add(s);
                                                 Found = true;
-                                                string messageUdates = string.Format(Properties.Language.UnderlyingDuplicateLinesFound, ShapesToDelete.Count);
-                                                OnUpdateUInfo(messageUdates);
+                                                OnUpdateUInfo(string.Format(Properties.Language.UnderlyingDuplicateLinesFound, ShapesToDelete.Count));
                                                 break;
                                             }
                                         }
@@ -156,8 +153,7 @@ namespace LaserTool
                 CorelAppExtension.BoostFinish(corelApp, true);
 
                 corelApp.ActiveWindow.ActiveView.ToFitSelection();
-                string message = string.Format(Properties.Language.UnderlyingDuplicateLinesFound, ShapesToDelete.Count);
-                OnUpdateUInfo(message);
+                OnUpdateUInfo(string.Format(Properties.Language.UnderlyingDuplicateLinesFound, ShapesToDelete.Count));
             }
             catch (System.Exception ex)
             {
@@ -263,8 +259,7 @@ namespace LaserTool
             // what remains for CloseOpenGeometries and for a contour that follows.
             remaining.CreateSelection();
 
-            var messageUdates = string.Format(Properties.Language.UnderlyingDuplicateLinesDeleted, delCount);
-            OnUpdateUInfo(messageUdates);
+            OnUpdateUInfo(string.Format(Properties.Language.UnderlyingDuplicateLinesDeleted, delCount));
 
             ShapeRangeAfterDuplicatesRemoved = CorelAppExtension.GetActiveSelectionRange(corelApp);
         }
