@@ -92,7 +92,7 @@ namespace LaserTool
                         // millimetre pair.
                         if (units == "inch")
                         {
-                            Set_Canvas_and_Laser_settings(40, MaxFontSize);
+                            Set_Canvas_and_Laser_settings(40, WorkAreaHeightInch);
                             LaserTypeTextBox.Text = "40 x 24 " + units;
                         }
                         else
@@ -160,7 +160,7 @@ namespace LaserTool
 
                     if (units == "inch")
                     {
-                        Set_Canvas_and_Laser_settings(40, MaxFontSize);
+                        Set_Canvas_and_Laser_settings(40, WorkAreaHeightInch);
                         LaserTypeTextBox.Text = "40 x 24 " + units;
                     }
                     else
@@ -340,7 +340,7 @@ namespace LaserTool
                     {
                         if (units == "inch")
                         {
-                            Set_Canvas_and_Laser_settings(38, MaxFontSize);
+                            Set_Canvas_and_Laser_settings(38, WorkAreaHeightInch);
                             LaserTypeTextBox.Text = "38 x 24 " + units;
                         }
                         else
@@ -368,7 +368,7 @@ namespace LaserTool
                     {
                         if (units == "inch")
                         {
-                            Set_Canvas_and_Laser_settings(34, MaxFontSize);
+                            Set_Canvas_and_Laser_settings(34, WorkAreaHeightInch);
                             LaserTypeTextBox.Text = "34 x 24 " + units;
                         }
                         else
@@ -398,7 +398,7 @@ namespace LaserTool
                     {
                         if (units == "inch")
                         {
-                            Set_Canvas_and_Laser_settings(38, MaxFontSize);
+                            Set_Canvas_and_Laser_settings(38, WorkAreaHeightInch);
                             LaserTypeTextBox.Text = "38 x 24 " + units;
                         }
                         else
@@ -424,7 +424,7 @@ namespace LaserTool
                     {
                         if (units == "inch")
                         {
-                            Set_Canvas_and_Laser_settings(34, MaxFontSize);
+                            Set_Canvas_and_Laser_settings(34, WorkAreaHeightInch);
                             LaserTypeTextBox.Text = "34 x 24 " + units;
                         }
                         else
@@ -533,7 +533,7 @@ namespace LaserTool
 
                     if (units == "inch")
                     {
-                        Set_Canvas_and_Laser_settings(38, MaxFontSize);
+                        Set_Canvas_and_Laser_settings(38, WorkAreaHeightInch);
                         LaserTypeTextBox.Text = "38 x 24 " + units;
                     }
                     else
@@ -670,7 +670,7 @@ namespace LaserTool
 
                     if (units == "inch")
                     {
-                        Set_Canvas_and_Laser_settings(38, MaxFontSize);
+                        Set_Canvas_and_Laser_settings(38, WorkAreaHeightInch);
                         LaserTypeTextBox.Text = "38 x 24 " + units;
                     }
                     else

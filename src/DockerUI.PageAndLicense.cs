@@ -796,7 +796,7 @@ namespace LaserTool
             }
         }
         /// <summary>
-        /// Circle width handed to CircleT by RSEngine; the setter stores any value without checks.
+        /// Circle width handed to PlaceRhinestones by RSEngine; the setter stores any value without checks.
         /// </summary>
         public double RhinestoneCircleWidth
         {
@@ -808,7 +808,7 @@ namespace LaserTool
         }
 
         /// <summary>
-        /// Circle height handed to CircleT; stored without checks, like the width.
+        /// Circle height handed to PlaceRhinestones; stored without checks, like the width.
         /// </summary>
         public double RhinestoneCircleHeight
         {
@@ -821,7 +821,7 @@ namespace LaserTool
         }
 
         /// <summary>
-        /// Spacing between circles handed to CircleT; stored without checks.
+        /// Spacing between circles handed to PlaceRhinestones; stored without checks.
         /// </summary>
         public double RhinestoneCircleDistance
         {
@@ -883,10 +883,10 @@ namespace LaserTool
                 // The selection is read after Optimize(true), which has already set
                 // PreserveSelection to false.
                 var selection = corelApp.ActiveSelectionRange;
-                // The selector indices are zero-based and CircleT takes one-based modes, so the
+                // The selector indices are zero-based and PlaceRhinestones takes one-based modes, so the
                 // first entry in each list is passed as 1. IsChecked.Value throws if a check box is
                 // in the indeterminate (null) state; the batch is closed all the same.
-                CircleT(selection,
+                PlaceRhinestones(selection,
                         RSModeSelector.SelectedIndex + 1,
                         CB_Rhinestone_SharpCorner.IsChecked.Value,
                         CB_Rhinestone_Distance.IsChecked.Value,

@@ -2,7 +2,7 @@
  * Backs a docker panel inside the CorelDRAW VGCore host. The constructor takes the host
  * application object and restores saved settings into the controls. Stored lengths are kept in
  * millimetres and converted to document units on load. It also wires keyboard and mouse handlers
- * so every text box selects its contents and moves focus on Tab or Enter. CircleT turns the
+ * so every text box selects its contents and moves focus on Tab or Enter. PlaceRhinestones turns the
  * selection into temporary curves named br1, splits them at midpoints and sharp corners, and lays
  * evenly spaced ellipses or rectangles along each piece, optionally resolving overlaps. The
  * LaserImage helpers locate an external executable, show the matching buttons and swap a bitmap
@@ -71,7 +71,7 @@ namespace LaserTool
         /// </summary>
         private ResourceManager resourceManager = new ResourceManager("LaserTool.Properties.Language", Assembly.GetExecutingAssembly());
         /// <summary>
-        /// Default rhinestone fill as a six-digit hex string, the form CircleT writes into
+        /// Default rhinestone fill as a six-digit hex string, the form PlaceRhinestones writes into
         /// UniformColor.HexValue.
         /// </summary>
         private string _rhinestoneFillColor = "008DD2";
@@ -114,12 +114,12 @@ namespace LaserTool
         private Shape origImg;
         private Shape dplS;
         private Shape previewImg;
-        /// <summary>The rhinestone CircleT placed last.</summary>
-        private Shape ci;
+        /// <summary>The rhinestone bead PlaceRhinestones placed last.</summary>
+        private Shape bead;
         private string _laserImageExecutablePath;
         private string _laserImageTempDirectory;
         /// <summary>Work-area height shared by the models whose table reads "40 x 24".</summary>
-        private const int MaxFontSize = 24;
+        private const int WorkAreaHeightInch = 24;
 
         public int ImagResolution
         {
@@ -430,13 +430,14 @@ namespace LaserTool
         /// <summary>
         /// Lays beads along the selected shapes, with width, height and distance read in the
         /// horizontal ruler unit. modeOverlap picks the overlap rule (1 or less checks nothing),
-        /// shrpcorner restarts beads at sharp corners, stkD and stkC pick outline styling and fillC
-        /// is the hex fill. rr above 0 turns beads along the path, 2 also swapping width and
-        /// height, and shapeType 1 or 2 makes ellipses while 3 or 4 makes rectangles.
+        /// sharpCorners restarts beads at sharp corners, useDefaultOutline and outlineInFillColor
+        /// pick outline styling and fillC is the hex fill. angleMode above 0 turns beads along the
+        /// path, 2 also swapping width and height, and shapeType 1 or 2 makes ellipses while 3 or 4
+        /// makes rectangles.
         /// </summary>
-        private void CircleT(ShapeRange srT, long modeOverlap, bool shrpcorner, bool stkD, bool stkC, string fillC, double width, double height, double distance, long rr, long shapeType)
+        private void PlaceRhinestones(ShapeRange srT, long modeOverlap, bool sharpCorners, bool useDefaultOutline, bool outlineInFillColor, string fillC, double width, double height, double distance, long angleMode, long shapeType)
         {
-            if (rr == 2)
+            if (angleMode == 2)
             {
                 var hh = width;
                 width = height;
@@ -448,15 +449,15 @@ namespace LaserTool
             // the ruler.
             corelApp.ActiveDocument.Unit = corelApp.ActiveDocument.Rulers.HUnits;
 
-            ShapeRange shpRnEr = corelApp.ActiveSelectionRange;
+            ShapeRange workingShapes = corelApp.ActiveSelectionRange;
 
-            // The copies made by Duplicate are not kept in a variable. The shapes shpRnEr still
+            // The copies made by Duplicate are not kept in a variable. The shapes workingShapes still
             // refers to are the ones converted, renamed br1 and deleted at the end, so the copies
             // are what stays on the page.
-            shpRnEr.Duplicate();
-            if (shpRnEr != null)
+            workingShapes.Duplicate();
+            if (workingShapes != null)
             {
-                shpRnEr.UngroupAll();
+                workingShapes.UngroupAll();
             }
             else
             {
@@ -467,7 +468,7 @@ namespace LaserTool
             // Clears any br1 curves still on the page before new ones are named, since every later
             // step finds its working curves by that name.
             corelApp.ActivePage.Shapes.FindShapes(Name: "br1").Delete();
-            foreach (Shape itm in shpRnEr.Shapes)
+            foreach (Shape itm in workingShapes.Shapes)
             {
                 itm.ConvertToCurves();
                 itm.Name = "br1";
@@ -483,42 +484,42 @@ namespace LaserTool
                 itm.BreakApartEx();
             }
 
-            NodeRange ndAllWrban = corelApp.CreateNodeRange();
+            NodeRange cornerNodes = corelApp.CreateNodeRange();
             // Marks nodes where the path turns. The angle between the incoming segment's end
             // control point and the outgoing one's start control point is 180 on a smooth node, so
             // anything outside 170 to 190 counts as a corner. A node qualifies only if one of its
             // segments is longer than three bead pitches, 3 × (width + distance), which is 9 for
             // width 2 and distance 1.
-            if (shrpcorner == true)
+            if (sharpCorners == true)
             {
                 foreach (Shape itm in corelApp.ActivePage.Shapes.FindShapes(Name: "br1"))
                 {
-                    foreach (Node vjx in itm.Curve.Nodes)
+                    foreach (Node node in itm.Curve.Nodes)
                     {
-                        Segment nnn = vjx.PrevSegment;
-                        Segment nnn1 = vjx.NextSegment;
-                        if (nnn != null && nnn1 != null)
+                        Segment prevSegment = node.PrevSegment;
+                        Segment nextSegment = node.NextSegment;
+                        if (prevSegment != null && nextSegment != null)
                         {
-                            double angl = nnn.EndingControlPointAngle - nnn1.StartingControlPointAngle;
+                            double angle = prevSegment.EndingControlPointAngle - nextSegment.StartingControlPointAngle;
                             // Brings negative differences into 0 to 360, e.g. 90 − 270 = −180
                             // becomes 180.
-                            if (angl < 0)
+                            if (angle < 0)
                             {
-                                angl = 360 + angl;
+                                angle = 360 + angle;
                             }
-                            if (width * 3 + distance * 3 < vjx.PrevSegment.Length || width * 3 + distance * 3 < vjx.NextSegment.Length)
+                            if (width * 3 + distance * 3 < node.PrevSegment.Length || width * 3 + distance * 3 < node.NextSegment.Length)
                             {
-                                if (angl < 170 || 190 < angl)
+                                if (angle < 170 || 190 < angle)
                                 {
-                                    ndAllWrban.Add(vjx);
+                                    cornerNodes.Add(node);
                                 }
                             }
                         }
                     }
                     // Breaking at the collected nodes splits the curve there so bead runs restart
                     // at corners, and emptying the range makes the next shape start with no nodes.
-                    ndAllWrban.BreakApart();
-                    ndAllWrban.RemoveAll();
+                    cornerNodes.BreakApart();
+                    cornerNodes.RemoveAll();
                 }
             }
 
@@ -528,97 +529,97 @@ namespace LaserTool
             {
                 itm.BreakApart();
             }
-            // shpRnErG collects every bead placed so far across all pieces; it is the set the
+            // placedBeads collects every bead placed so far across all pieces; it is the set the
             // end-point test and the overlap checks look at.
-            ShapeRange shpRnErG = corelApp.CreateShapeRange();
+            ShapeRange placedBeads = corelApp.CreateShapeRange();
 
             foreach (Shape itm in corelApp.ActivePage.Shapes.FindShapes(Name: "br1"))
             {
-                double lenNbezier = itm.DisplayCurve.Length;
+                double pieceLength = itm.DisplayCurve.Length;
                 // Convert.ToInt64 rounds to the nearest whole number, and the decrement undoes a
                 // round-up so gaps are never shorter than width + distance. With pitch 3, a length
                 // of 10 gives 3.33 → 3, and 11 gives 3.67 → 4, reduced to 3; both place 4 beads at
                 // i = 0..3, spaced 3.33 and 3.67 apart.
-                var maxdistSubpath = Convert.ToInt64(((lenNbezier - 0) / (width + distance)));
-                if (lenNbezier < maxdistSubpath * (width + distance))
+                var stepCount = Convert.ToInt64(((pieceLength - 0) / (width + distance)));
+                if (pieceLength < stepCount * (width + distance))
                 {
-                    maxdistSubpath--;
+                    stepCount--;
                 }
 
                 var curSubpath = itm.Curve.SubPaths[1];
                 // Pieces no longer than two pitches get no beads. For a piece with a single
-                // subpath this check makes maxdistSubpath at least 2, so the division below has a
+                // subpath this check makes stepCount at least 2, so the division below has a
                 // nonzero divisor.
                 if (curSubpath.Length > width * 2 + distance * 2)
                 {
-                    for (var i = 0; i <= maxdistSubpath; i++)
+                    for (var i = 0; i <= stepCount; i++)
                     {
-                        double xmit, ymit;
-                        double tmitxx = (double)i / maxdistSubpath;
-                        // The bead centre sits at fraction i / maxdistSubpath of the subpath, so
+                        double beadX, beadY;
+                        double fraction = (double)i / stepCount;
+                        // The bead centre sits at fraction i / stepCount of the subpath, so
                         // the first and last beads land exactly on its ends.
-                        curSubpath.GetPointPositionAt(out xmit, out ymit, tmitxx, cdrSegmentOffsetType.cdrRelativeSegmentOffset);
-                        long needCutCond = 0;
-                        ShapeRange shpRnErx = corelApp.CreateShapeRange();
-                        ShapeRange shpRnErx2 = corelApp.CreateShapeRange();
+                        curSubpath.GetPointPositionAt(out beadX, out beadY, fraction, cdrSegmentOffsetType.cdrRelativeSegmentOffset);
+                        long skipBead = 0;
+                        ShapeRange contourShapes = corelApp.CreateShapeRange();
+                        ShapeRange pairRange = corelApp.CreateShapeRange();
                         // At either end of a piece, a point that exactly equals the centre of the
                         // first or last bead already placed is skipped, as happens on a closed
                         // path whose end meets its start. Each of those beads is briefly rotated
                         // back to 0 to read its centre and then restored.
-                        if (((i == 0) && (shpRnErG.Count > 1)) || ((i == maxdistSubpath) && (shpRnErG.Count > 1)))
+                        if (((i == 0) && (placedBeads.Count > 1)) || ((i == stepCount) && (placedBeads.Count > 1)))
                         {
-                            var rotmitU = shpRnErG.FirstShape.RotationAngle;
-                            shpRnErG.FirstShape.Rotate(-rotmitU);
-                            var mitUxx = shpRnErG.FirstShape.CenterX;
-                            var mitUyy = shpRnErG.FirstShape.CenterY;
-                            shpRnErG.FirstShape.Rotate(rotmitU);
-                            var rotmitV = shpRnErG.LastShape.RotationAngle;
-                            shpRnErG.LastShape.Rotate(-rotmitV);
-                            var mitVxx = shpRnErG.LastShape.CenterX;
-                            var mitVyy = shpRnErG.LastShape.CenterY;
-                            shpRnErG.LastShape.Rotate(rotmitV);
-                            if ((mitUxx == xmit & mitUyy == ymit) | (mitVxx == xmit & mitVyy == ymit))
+                            var firstAngle = placedBeads.FirstShape.RotationAngle;
+                            placedBeads.FirstShape.Rotate(-firstAngle);
+                            var firstX = placedBeads.FirstShape.CenterX;
+                            var firstY = placedBeads.FirstShape.CenterY;
+                            placedBeads.FirstShape.Rotate(firstAngle);
+                            var lastAngle = placedBeads.LastShape.RotationAngle;
+                            placedBeads.LastShape.Rotate(-lastAngle);
+                            var lastX = placedBeads.LastShape.CenterX;
+                            var lastY = placedBeads.LastShape.CenterY;
+                            placedBeads.LastShape.Rotate(lastAngle);
+                            if ((firstX == beadX & firstY == beadY) | (lastX == beadX & lastY == beadY))
                             {
-                                needCutCond = 1;
+                                skipBead = 1;
                             }
                         }
                         // Ellipses are centred on the point with radii width/2 and height/2;
                         // rectangles are created at the point and then moved so their centre lands
                         // on it.
-                        if ((needCutCond == 0 && shapeType == 1) || (needCutCond == 0 && shapeType == 2))
+                        if ((skipBead == 0 && shapeType == 1) || (skipBead == 0 && shapeType == 2))
                         {
-                            ci = corelApp.ActiveLayer.CreateEllipse2(xmit, ymit, width / 2, height / 2, 90, 90, false);
-                            ci.Fill.UniformColor.HexValue = fillC;
+                            bead = corelApp.ActiveLayer.CreateEllipse2(beadX, beadY, width / 2, height / 2, 90, 90, false);
+                            bead.Fill.UniformColor.HexValue = fillC;
                         }
-                        else if ((needCutCond == 0 && shapeType == 3) || (needCutCond == 0 && shapeType == 4))
+                        else if ((skipBead == 0 && shapeType == 3) || (skipBead == 0 && shapeType == 4))
                         {
-                            ci = corelApp.ActiveLayer.CreateRectangle2(xmit, ymit, width, height, 0, 0, 0, 0);
-                            ci.CenterX = xmit;
-                            ci.CenterY = ymit;
-                            ci.Fill.UniformColor.HexValue = fillC;
+                            bead = corelApp.ActiveLayer.CreateRectangle2(beadX, beadY, width, height, 0, 0, 0, 0);
+                            bead.CenterX = beadX;
+                            bead.CenterY = beadY;
+                            bead.Fill.UniformColor.HexValue = fillC;
                         }
-                        if (rr > 0 & needCutCond == 0)
+                        if (angleMode > 0 & skipBead == 0)
                         {
                             // The path tangent is folded into 0 to 180 before rotating, e.g. 270
                             // becomes 90, because a bead turned half a revolution looks the same.
-                            double ad1 = ((curSubpath.GetTangentAt(tmitxx, cdrSegmentOffsetType.cdrRelativeSegmentOffset)) > 180 ? (curSubpath.GetTangentAt(tmitxx, cdrSegmentOffsetType.cdrRelativeSegmentOffset)) - 180 : (curSubpath.GetTangentAt(tmitxx, cdrSegmentOffsetType.cdrRelativeSegmentOffset)));
-                            ci.Rotate(ad1);
+                            double tangentAngle = ((curSubpath.GetTangentAt(fraction, cdrSegmentOffsetType.cdrRelativeSegmentOffset)) > 180 ? (curSubpath.GetTangentAt(fraction, cdrSegmentOffsetType.cdrRelativeSegmentOffset)) - 180 : (curSubpath.GetTangentAt(fraction, cdrSegmentOffsetType.cdrRelativeSegmentOffset)));
+                            bead.Rotate(tangentAngle);
                         }
-                        if (stkD == true && needCutCond == 0)
+                        if (useDefaultOutline == true && skipBead == 0)
                         {
                             // Copies outline width and colour from the document's default graphic
-                            // style "~graphic~"; stkC afterwards overrides the colour with the
+                            // style "~graphic~"; outlineInFillColor afterwards overrides the colour with the
                             // fill colour.
-                            ci.Outline.Width = corelApp.ActiveDocument.StyleSheet.FindStyle("~graphic~").Outline.Width;
-                            ci.Outline.Color = corelApp.ActiveDocument.StyleSheet.FindStyle("~graphic~").Outline.Color;
+                            bead.Outline.Width = corelApp.ActiveDocument.StyleSheet.FindStyle("~graphic~").Outline.Width;
+                            bead.Outline.Color = corelApp.ActiveDocument.StyleSheet.FindStyle("~graphic~").Outline.Color;
                         }
-                        if (stkC == true && needCutCond == 0)
+                        if (outlineInFillColor == true && skipBead == 0)
                         {
-                            ci.Outline.Color.HexValue = fillC;
+                            bead.Outline.Color.HexValue = fillC;
                         }
-                        if (needCutCond == 0)
+                        if (skipBead == 0)
                         {
-                            ci.Outline.BehindFill = true;
+                            bead.Outline.BehindFill = true;
                         }
 
                         // A temporary outside contour at distance − 0.1 is separated into its own
@@ -628,53 +629,53 @@ namespace LaserTool
                         // and deletes the new one, and mode 5 moves the earlier bead to the centre
                         // of the pair, recolours it and deletes the new one. The contour shape is
                         // deleted afterwards in every case.
-                        if (modeOverlap > 1 & needCutCond == 0)
+                        if (modeOverlap > 1 & skipBead == 0)
                         {
-                            Effect effectX = ci.CreateContour(cdrContourDirection.cdrContourOutside, distance - 0.1, 1, cdrFountainFillBlendType.cdrDirectFountainFillBlend, null, null, null, 0, 0, cdrContourEndCapType.cdrContourSquareCap, cdrContourCornerType.cdrContourCornerMiteredOffsetBevel, 0);
-                            shpRnErx = effectX.Separate();
-                            foreach (Shape itm1 in shpRnErG)
+                            Effect effectX = bead.CreateContour(cdrContourDirection.cdrContourOutside, distance - 0.1, 1, cdrFountainFillBlendType.cdrDirectFountainFillBlend, null, null, null, 0, 0, cdrContourEndCapType.cdrContourSquareCap, cdrContourCornerType.cdrContourCornerMiteredOffsetBevel, 0);
+                            contourShapes = effectX.Separate();
+                            foreach (Shape itm1 in placedBeads)
                             {
-                                if (itm1.DisplayCurve.IntersectsWith(ci.DisplayCurve) && itm1.DisplayCurve.IntersectsWith(shpRnErx.FirstShape.DisplayCurve))
+                                if (itm1.DisplayCurve.IntersectsWith(bead.DisplayCurve) && itm1.DisplayCurve.IntersectsWith(contourShapes.FirstShape.DisplayCurve))
                                 {
                                     if (modeOverlap == 2)
                                     {
-                                        ci.Outline.Color.HexValue = "009846";
+                                        bead.Outline.Color.HexValue = "009846";
                                         itm1.Outline.Color.HexValue = "009846";
                                     }
                                     else if (modeOverlap == 3)
                                     {
-                                        ci.Delete();
+                                        bead.Delete();
                                     }
                                     else if (modeOverlap == 4)
                                     {
-                                        itm1.PositionX = ci.PositionX;
-                                        itm1.PositionY = ci.PositionY;
-                                        ci.Delete();
+                                        itm1.PositionX = bead.PositionX;
+                                        itm1.PositionY = bead.PositionY;
+                                        bead.Delete();
                                     }
                                     else if (modeOverlap == 5)
                                     {
-                                        shpRnErx2.Add(itm1);
-                                        shpRnErx2.Add(ci);
-                                        itm1.CenterX = shpRnErx2.CenterX;
-                                        itm1.CenterY = shpRnErx2.CenterY;
+                                        pairRange.Add(itm1);
+                                        pairRange.Add(bead);
+                                        itm1.CenterX = pairRange.CenterX;
+                                        itm1.CenterY = pairRange.CenterY;
                                         itm1.Outline.Color.HexValue = "009846";
-                                        shpRnErx2.RemoveAll();
-                                        ci.Delete();
+                                        pairRange.RemoveAll();
+                                        bead.Delete();
                                     }
-                                    // Setting needCutCond after any match keeps the new bead out
-                                    // of shpRnErG, even in mode 2 where it stays on the page, so
+                                    // Setting skipBead after any match keeps the new bead out
+                                    // of placedBeads, even in mode 2 where it stays on the page, so
                                     // later checks never compare against it.
-                                    needCutCond = 1;
+                                    skipBead = 1;
                                     break;
                                 }
                             }
-                            shpRnErx.FirstShape.Delete();
+                            contourShapes.FirstShape.Delete();
                         }
-                        if (needCutCond == 0)
+                        if (skipBead == 0)
                         {
-                            shpRnErG.Add(ci);
+                            placedBeads.Add(bead);
                         }
-                        needCutCond = 0;
+                        skipBead = 0;
                     }
                 }
             }
