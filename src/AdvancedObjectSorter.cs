@@ -1,8 +1,8 @@
 /*
- * Sorts the selected shapes into reading groups. Ordertest breaks apart and ungroups the
+ * Sorts the selected shapes into reading groups. Sort breaks apart and ungroups the
  * selection, sorts it top first and derives padding from the average height. It then alternates
  * GroupTest and NextAi until every shape has a group number. All working state lives in fields, so
- * GroupTest depends on Ordertest having filled LetterSR, Larray and Padding. Each group gets a
+ * GroupTest depends on Sort having filled LetterSR, Larray and Padding. Each group gets a
  * padded rectangle, and the group's shapes are appended in order to FinalSR. At the end the
  * rectangles are deleted and the shapes are sent to back in that order.
  */
@@ -20,7 +20,7 @@ namespace LaserTool
 		/// offsets.
 		/// </summary>
 		private object[,] Larray;
-		private bool LetsLeft;
+		private bool LettersLeft;
 		private int Ai;
 		private int Bi;
 		private double AX;
@@ -49,7 +49,7 @@ namespace LaserTool
 			Larray = new object[0, 0];
 		}
 
-		public void Ordertest()
+		public void Sort()
 		{
 			// Sizes and positions below are read in the ruler's horizontal units.
 			corelApp.ActiveDocument.Unit = corelApp.ActiveDocument.Rulers.HUnits;
@@ -82,8 +82,8 @@ namespace LaserTool
 			Ai = 1;
 			Bi = 1;
 			GroupCount = 1;
-			LetsLeft = true;
-			while (LetsLeft)
+			LettersLeft = true;
+			while (LettersLeft)
 			{
 				GroupTest();
 				NextAi();
@@ -110,13 +110,13 @@ namespace LaserTool
 		/// </summary>
 		private void NextAi()
 		{
-			LetsLeft = false;
+			LettersLeft = false;
 			for (int i = 0; i < LetterCount; i++)
 			{
 				if ((int)Larray[i, 0] == 0)
 				{
 					Ai = i + 1;
-					LetsLeft = true;
+					LettersLeft = true;
 					break;
 				}
 			}

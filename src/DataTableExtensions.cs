@@ -31,7 +31,7 @@ namespace LaserTool
 			return dynamicDt;
 		}
 
-		public static IEnumerable<List<dynamic>> SplitList<dynamic>(this List<dynamic> locations, int chunkSize = 4)
+		public static IEnumerable<List<T>> SplitList<T>(this List<T> locations, int chunkSize = 4)
 		{
 			// Lazy chunks, each a copy of its range. Ten items with chunkSize 4 give chunks of 4,
 			// 4 and 2.

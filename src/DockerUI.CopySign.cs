@@ -246,7 +246,7 @@ namespace LaserTool
             try
             {
                 double horizontalPoint = 0;
-                var lnLabelid =
+                var labelNumber =
                     Convert.ToInt32((rowNumber - 1) *
                                     CopyCountX);
 
@@ -256,7 +256,7 @@ namespace LaserTool
                 {
                     cancellationToken.ThrowIfCancellationRequested();
 
-                    var sName = string.Format("{0} {1}", Properties.Language.Copy, ++lnLabelid);
+                    var sName = string.Format("{0} {1}", Properties.Language.Copy, ++labelNumber);
                     var singleShapeRange =
                         shapeRange.Duplicate(
                             horizontalPoint * (LabelCreatorSignLength + CopyOffsetX),
@@ -270,22 +270,22 @@ namespace LaserTool
                     // Both maps are built once per copy, so field lookups don't rescan the shapes.
                     // They are case-insensitive, and on duplicate names or texts the first shape
                     // wins.
-                    var container = new Dictionary<string, Shape>(StringComparer.OrdinalIgnoreCase);
-                    var textContainer = new Dictionary<string, Shape>(StringComparer.OrdinalIgnoreCase);
+                    var shapesByName = new Dictionary<string, Shape>(StringComparer.OrdinalIgnoreCase);
+                    var shapesByText = new Dictionary<string, Shape>(StringComparer.OrdinalIgnoreCase);
 
                     foreach (Shape each in shapes)
                     {
                         // name-based lookups; ordinal-insensitive
                         var n = each.Name;
-                        if (!string.IsNullOrEmpty(n) && !container.ContainsKey(n))
-                            container[n] = each;
+                        if (!string.IsNullOrEmpty(n) && !shapesByName.ContainsKey(n))
+                            shapesByName[n] = each;
 
                         // text shapes keyed by their text
                         if (each.Type == cdrShapeType.cdrTextShape)
                         {
                             var txt = each.Text.Story.Text;
-                            if (!string.IsNullOrEmpty(txt) && !textContainer.ContainsKey(txt))
-                                textContainer[txt] = each;
+                            if (!string.IsNullOrEmpty(txt) && !shapesByText.ContainsKey(txt))
+                                shapesByText[txt] = each;
                         }
                     }
 
@@ -301,11 +301,11 @@ namespace LaserTool
                             if (kvp.Key.ToLower().Equals("xcopy")) continue;
                             
                             // resolve in the *selection* via dictionaries
-                            Shape s1 = null;
+                            Shape placeholder = null;
                             // A shape name match takes precedence over a text placeholder of the
                             // form "|key|".
-                            if (container.TryGetValue(kvp.Key, out var s)) s1 = s;
-                            else if (textContainer.TryGetValue($"|{kvp.Key}|", out var ts)) s1 = ts;
+                            if (shapesByName.TryGetValue(kvp.Key, out var s)) placeholder = s;
+                            else if (shapesByText.TryGetValue($"|{kvp.Key}|", out var ts)) placeholder = ts;
 
                             // A nonzero format from the key selects barcode generation. Zero
                             // treats the field as plain text.
@@ -315,23 +315,23 @@ namespace LaserTool
                             {
                                 // The placeholder is deleted only when a barcode shape was
                                 // actually created. Otherwise it stays in place.
-                                if (s1 != null && GenerateBarcodeShape(masterLayer,barcodeGenerator, kvp.Value.ToString(), s1, barcodeFormat))
+                                if (placeholder != null && GenerateBarcodeShape(masterLayer,barcodeGenerator, kvp.Value.ToString(), placeholder, barcodeFormat))
                                 {
-                                    s1.Delete(); // remove placeholder
+                                    placeholder.Delete(); // remove placeholder
                                 }
                             }
                             else
                             {
-                                if (s1 != null)
+                                if (placeholder != null)
                                 {
-                                    s1.Name = $"|{kvp.Value}|";
-                                    s1.Text.Story.Text = kvp.Value.ToString(); 
+                                    placeholder.Name = $"|{kvp.Value}|";
+                                    placeholder.Text.Story.Text = kvp.Value.ToString(); 
                                 }
                             }
 
                             // A field with no matching shape is raised as an exception, so the
                             // shared catch below reports it like any other field error.
-                            if (s1 == null)
+                            if (placeholder == null)
                             {
                                 throw new ArgumentNullException(); // nothing to copy/update
                             }
@@ -397,28 +397,28 @@ namespace LaserTool
         /// placeholder's position and ordered just in front of it. Returns true only when
         /// CreateBarcode produced a shape.
         /// </summary>
-        private static bool GenerateBarcodeShape(Layer masterLayer, CodeGenerator.CodeGenerator barcodeGenerator ,string content, Shape s1, BarcodeFormat barcodeFormat)
+        private static bool GenerateBarcodeShape(Layer masterLayer, CodeGenerator.CodeGenerator barcodeGenerator ,string content, Shape placeholder, BarcodeFormat barcodeFormat)
         {
             var wasSuccessFul = false;
 
-        var ei = new ZXing.QrCode.QrCodeEncodingOptions
+        var encodingOptions = new ZXing.QrCode.QrCodeEncodingOptions
         {
             CharacterSet = "UTF-8",
-            Width = Convert.ToInt32(s1.SizeWidth),
-            Height = Convert.ToInt32(s1.SizeHeight)
+            Width = Convert.ToInt32(placeholder.SizeWidth),
+            Height = Convert.ToInt32(placeholder.SizeHeight)
         };
             
             
-            var newShape = barcodeGenerator.CreateBarcode(barcodeFormat, ei, masterLayer, content,
-                Convert.ToInt32(s1.SizeWidth),
-                Convert.ToInt32(s1.SizeHeight),
-                s1.PositionX,
-                s1.PositionY, content);
+            var newShape = barcodeGenerator.CreateBarcode(barcodeFormat, encodingOptions, masterLayer, content,
+                Convert.ToInt32(placeholder.SizeWidth),
+                Convert.ToInt32(placeholder.SizeHeight),
+                placeholder.PositionX,
+                placeholder.PositionY, content);
 
             if (newShape != null)
             {
                 wasSuccessFul = true;
-                newShape.OrderFrontOf(s1);
+                newShape.OrderFrontOf(placeholder);
             }
 
             return wasSuccessFul;

@@ -264,8 +264,8 @@ namespace LaserTool
             double x2 = mode == PreviewBox.Absolute ? left + width : x1 + width;
             double y2 = mode == PreviewBox.Absolute ? top + height : y1 + height;
 
-            string P(double mm) => Math.Round(mm * 40).ToString(CultureInfo.InvariantCulture);
-            string box = ESC + "%1B" + $"IN;PU{P(x1)},{P(y1)};PD{P(x2)},{P(y1)},{P(x2)},{P(y2)},{P(x1)},{P(y2)},{P(x1)},{P(y1)};PU;" + ESC + "%1A";
+            string ToPlotterUnits(double mm) => Math.Round(mm * 40).ToString(CultureInfo.InvariantCulture);
+            string box = ESC + "%1B" + $"IN;PU{ToPlotterUnits(x1)},{ToPlotterUnits(y1)};PD{ToPlotterUnits(x2)},{ToPlotterUnits(y1)},{ToPlotterUnits(x2)},{ToPlotterUnits(y2)},{ToPlotterUnits(x1)},{ToPlotterUnits(y2)},{ToPlotterUnits(x1)},{ToPlotterUnits(y1)};PU;" + ESC + "%1A";
             SendRawJob(Printers_ComboBox.SelectedItem.ToString(), WritePclHeader("Preview") + box + WritePclFooter());
         }
 

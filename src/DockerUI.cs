@@ -107,7 +107,7 @@ namespace LaserTool
 		/// Matches each run of one or more non-digit characters, so "12-ab3" has the single match
 		/// "-ab".
 		/// </summary>
-		private static readonly Regex _numberRegex = new Regex("[^0-9]+");
+		private static readonly Regex _nonDigitRegex = new Regex("[^0-9]+");
 
 		private void ErrorMessage_Check_EncodeableObjects()
 		{

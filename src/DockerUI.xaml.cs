@@ -218,9 +218,9 @@ namespace LaserTool
                     boostStart(LaserTool.Properties.Language.Create_CCD_Marks_Button);
                     // Mark dimensions are in millimetres here and are rescaled below when units is
                     // "inch".
-                    double markOffsetFromOut = 2.5;
+                    double markCircleDiameter = 2.5;
                     double markSize = 2.5;
-                    double markSizeSmall = 5;
+                    double markCrossLength = 5;
                     double markLineWidth = 0.5;
                     double markSpread = 12.5 * 1;
                     double markSpreadVert = 10 * 1;
@@ -248,9 +248,9 @@ namespace LaserTool
                     // physical size. For example, the 12.5 mm spread becomes about 0.492 in.
                     if (units == "inch")
                     {
-                        markOffsetFromOut = 2.5 * 0.0393700787401575;
+                        markCircleDiameter = 2.5 * 0.0393700787401575;
                         markSize = 2.5 * 0.0393700787401575;
-                        markSizeSmall = 5 * 0.0393700787401575;
+                        markCrossLength = 5 * 0.0393700787401575;
                         markLineWidth = 0.5 * 0.0393700787401575;
                         markSpread = 12.5 * 0.0393700787401575;
                         markSpreadVert = 10 * 0.0393700787401575;
@@ -315,61 +315,61 @@ namespace LaserTool
                                     corelApp.ActiveShape.Fill.UniformColor.CMYKAssign(0, 0, 0, 100);
                                 }
                                 break;
-                            // Ellipses use markOffsetFromOut as their diameter and are centred at
+                            // Ellipses use markCircleDiameter as their diameter and are centred at
                             // the same positions as the squares.
                             case MarkType.Circle:
                                 corelApp.ActiveLayer.CreateEllipse(
-                                    shapesPositionX - markSpread - markOffsetFromOut / 2,
-                                    shapesPositionY + markSpreadVert + markOffsetFromOut / 2,
-                                    shapesPositionX - markSpread + markOffsetFromOut / 2,
-                                    shapesPositionY + markSpreadVert - markOffsetFromOut / 2, 90, 90, false);
+                                    shapesPositionX - markSpread - markCircleDiameter / 2,
+                                    shapesPositionY + markSpreadVert + markCircleDiameter / 2,
+                                    shapesPositionX - markSpread + markCircleDiameter / 2,
+                                    shapesPositionY + markSpreadVert - markCircleDiameter / 2, 90, 90, false);
                                 corelApp.ActiveShape.Outline.SetNoOutline();
                                 corelApp.ActiveShape.Fill.UniformColor.CMYKAssign(0, 0, 0, 100);
 
                                 corelApp.ActiveLayer.CreateEllipse(
-                                    shapesPositionX + shapesWidth + markSpread - markOffsetFromOut / 2,
-                                    shapesPositionY + markSpreadVert + markOffsetFromOut / 2,
-                                    shapesPositionX + shapesWidth + markSpread + markOffsetFromOut / 2,
-                                    shapesPositionY + markSpreadVert - markOffsetFromOut / 2, 90, 90, false);
+                                    shapesPositionX + shapesWidth + markSpread - markCircleDiameter / 2,
+                                    shapesPositionY + markSpreadVert + markCircleDiameter / 2,
+                                    shapesPositionX + shapesWidth + markSpread + markCircleDiameter / 2,
+                                    shapesPositionY + markSpreadVert - markCircleDiameter / 2, 90, 90, false);
                                 corelApp.ActiveShape.Outline.SetNoOutline();
                                 corelApp.ActiveShape.Fill.UniformColor.CMYKAssign(0, 0, 0, 100);
 
                                 corelApp.ActiveLayer.CreateEllipse(
-                                    shapesPositionX - markSpread - markOffsetFromOut / 2,
-                                    shapesPositionY - shapesHeight - markSpreadVert + markOffsetFromOut / 2,
-                                    shapesPositionX - markSpread + markOffsetFromOut / 2,
-                                    shapesPositionY - shapesHeight - markSpreadVert - markOffsetFromOut / 2, 90, 90, false);
+                                    shapesPositionX - markSpread - markCircleDiameter / 2,
+                                    shapesPositionY - shapesHeight - markSpreadVert + markCircleDiameter / 2,
+                                    shapesPositionX - markSpread + markCircleDiameter / 2,
+                                    shapesPositionY - shapesHeight - markSpreadVert - markCircleDiameter / 2, 90, 90, false);
                                 corelApp.ActiveShape.Outline.SetNoOutline();
                                 corelApp.ActiveShape.Fill.UniformColor.CMYKAssign(0, 0, 0, 100);
 
                                 corelApp.ActiveLayer.CreateEllipse(
-                                    shapesPositionX + shapesWidth + markSpread - markOffsetFromOut / 2,
-                                    shapesPositionY - shapesHeight - markSpreadVert + markOffsetFromOut / 2,
-                                    shapesPositionX + shapesWidth + markSpread + markOffsetFromOut / 2,
-                                    shapesPositionY - shapesHeight - markSpreadVert - markOffsetFromOut / 2, 90, 90, false);
+                                    shapesPositionX + shapesWidth + markSpread - markCircleDiameter / 2,
+                                    shapesPositionY - shapesHeight - markSpreadVert + markCircleDiameter / 2,
+                                    shapesPositionX + shapesWidth + markSpread + markCircleDiameter / 2,
+                                    shapesPositionY - shapesHeight - markSpreadVert - markCircleDiameter / 2, 90, 90, false);
                                 corelApp.ActiveShape.Outline.SetNoOutline();
                                 corelApp.ActiveShape.Fill.UniformColor.CMYKAssign(0, 0, 0, 100);
 
                                 if (shapesHeight >= markSpreadVertAdd)
                                 {
                                     corelApp.ActiveLayer.CreateEllipse(
-                                    shapesPositionX - markSpread - markOffsetFromOut / 2,
-                                    shapesPositionY + markSpreadVert - markSpreadVertAdd / 2 + markOffsetFromOut / 2,
-                                    shapesPositionX - markSpread + markOffsetFromOut / 2,
-                                    shapesPositionY + markSpreadVert - markSpreadVertAdd / 2 - markOffsetFromOut / 2, 90, 90, false);
+                                    shapesPositionX - markSpread - markCircleDiameter / 2,
+                                    shapesPositionY + markSpreadVert - markSpreadVertAdd / 2 + markCircleDiameter / 2,
+                                    shapesPositionX - markSpread + markCircleDiameter / 2,
+                                    shapesPositionY + markSpreadVert - markSpreadVertAdd / 2 - markCircleDiameter / 2, 90, 90, false);
                                     corelApp.ActiveShape.Outline.SetNoOutline();
                                     corelApp.ActiveShape.Fill.UniformColor.CMYKAssign(0, 0, 0, 100);
 
                                 }
                                 break;
-                            // Each bar is markSizeSmall long and markLineWidth thick. It is then
+                            // Each bar is markCrossLength long and markLineWidth thick. It is then
                             // duplicated and rotated 90 degrees, so the pair forms a cross centred
                             // on the mark position.
                             case MarkType.Cross:
                                 corelApp.ActiveLayer.CreateRectangle(
-                                    shapesPositionX - markSpread - markSizeSmall / 2,
+                                    shapesPositionX - markSpread - markCrossLength / 2,
                                     shapesPositionY + markSpreadVert + markLineWidth / 2,
-                                    shapesPositionX - markSpread + markSizeSmall / 2,
+                                    shapesPositionX - markSpread + markCrossLength / 2,
                                     shapesPositionY + markSpreadVert - markLineWidth / 2);
                                 corelApp.ActiveShape.Outline.SetNoOutline();
                                 corelApp.ActiveShape.Fill.UniformColor.CMYKAssign(0, 0, 0, 100);
@@ -377,9 +377,9 @@ namespace LaserTool
                                 corelApp.ActiveShape.Duplicate();
                                 corelApp.ActiveShape.Rotate(90);
                                 corelApp.ActiveLayer.CreateRectangle(
-                                    shapesPositionX + shapesWidth + markSpread - markSizeSmall / 2,
+                                    shapesPositionX + shapesWidth + markSpread - markCrossLength / 2,
                                     shapesPositionY + markSpreadVert + markLineWidth / 2,
-                                    shapesPositionX + shapesWidth + markSpread + markSizeSmall / 2,
+                                    shapesPositionX + shapesWidth + markSpread + markCrossLength / 2,
                                     shapesPositionY + markSpreadVert - markLineWidth / 2);
                                 corelApp.ActiveShape.Outline.SetNoOutline();
                                 corelApp.ActiveShape.Fill.UniformColor.CMYKAssign(0, 0, 0, 100);
@@ -387,9 +387,9 @@ namespace LaserTool
                                 corelApp.ActiveShape.Duplicate();
                                 corelApp.ActiveShape.Rotate(90);
                                 corelApp.ActiveLayer.CreateRectangle(
-                                    shapesPositionX - markSpread - markSizeSmall / 2,
+                                    shapesPositionX - markSpread - markCrossLength / 2,
                                     shapesPositionY - shapesHeight - markSpreadVert + markLineWidth / 2,
-                                    shapesPositionX - markSpread + markSizeSmall / 2,
+                                    shapesPositionX - markSpread + markCrossLength / 2,
                                     shapesPositionY - shapesHeight - markSpreadVert - markLineWidth / 2);
                                 corelApp.ActiveShape.Outline.SetNoOutline();
                                 corelApp.ActiveShape.Fill.UniformColor.CMYKAssign(0, 0, 0, 100);
@@ -397,9 +397,9 @@ namespace LaserTool
                                 corelApp.ActiveShape.Duplicate();
                                 corelApp.ActiveShape.Rotate(90);
                                 corelApp.ActiveLayer.CreateRectangle(
-                                    shapesPositionX + shapesWidth + markSpread - markSizeSmall / 2,
+                                    shapesPositionX + shapesWidth + markSpread - markCrossLength / 2,
                                     shapesPositionY - shapesHeight - markSpreadVert + markLineWidth / 2,
-                                    shapesPositionX + shapesWidth + markSpread + markSizeSmall / 2,
+                                    shapesPositionX + shapesWidth + markSpread + markCrossLength / 2,
                                     shapesPositionY - shapesHeight - markSpreadVert - markLineWidth / 2);
                                 corelApp.ActiveShape.Outline.SetNoOutline();
                                 corelApp.ActiveShape.Fill.UniformColor.CMYKAssign(0, 0, 0, 100);
@@ -410,9 +410,9 @@ namespace LaserTool
                                 if (shapesHeight >= markSpreadVertAdd)
                                 {
                                     corelApp.ActiveLayer.CreateRectangle(
-                                    shapesPositionX - markSpread - markSizeSmall / 2,
+                                    shapesPositionX - markSpread - markCrossLength / 2,
                                     shapesPositionY + markSpreadVert - markSpreadVertAdd / 2 + markLineWidth / 2,
-                                    shapesPositionX - markSpread + markSizeSmall / 2,
+                                    shapesPositionX - markSpread + markCrossLength / 2,
                                     shapesPositionY + markSpreadVert - markSpreadVertAdd / 2 - markLineWidth / 2);
                                     corelApp.ActiveShape.Outline.SetNoOutline();
                                     corelApp.ActiveShape.Fill.UniformColor.CMYKAssign(0, 0, 0, 100);
@@ -644,15 +644,15 @@ namespace LaserTool
                         {
                             // The size depends on whether the header names a barcode format.
                             Size size = GetObjectShapeSize(DtTbl.Columns[col.Ordinal].ToString());
-                            Shape shRct = corelApp.ActiveLayer.CreateArtisticText(0, 0, $"|{DtTbl.Columns[col.Ordinal].ToString()}|");
-                            shRct.SetBoundingBox(
+                            Shape placeholderShape = corelApp.ActiveLayer.CreateArtisticText(0, 0, $"|{DtTbl.Columns[col.Ordinal].ToString()}|");
+                            placeholderShape.SetBoundingBox(
                             colPosition,
                             0,
                             size.Width,
                             size.Height,
                             false,
                             cdrReferencePoint.cdrCenter);
-                            shRct.Name = DtTbl.Columns[col.Ordinal].ToString();
+                            placeholderShape.Name = DtTbl.Columns[col.Ordinal].ToString();
                             colPosition += Convert.ToInt32(size.Width) + spaceBetweenLabels;
                         }
                     }

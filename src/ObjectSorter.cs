@@ -33,7 +33,7 @@ namespace LaserTool
                     case SortTypeEnum.TopToBottomLeftToRight:
                         queryExpression = "@shape1.left + (@shape1.width/2) - (@shape1.top*0.75)  < @shape2.Left+(@shape2.width/2) - (@shape2.top*0.75)"; break;
                     case SortTypeEnum.Smart:
-                        new AdvancedObjectSorter(corelApp).Ordertest(); return;
+                        new AdvancedObjectSorter(corelApp).Sort(); return;
                     default: throw new Exception(Properties.Language.SortDirectionDefaultCaseExceptionMessage);
                 }
 
